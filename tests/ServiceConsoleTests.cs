@@ -50,7 +50,7 @@ namespace Security.Tests
 
             service.Start();
             Assert.Contains(Messages(), m => m.StartsWith("Loaded plugin Applet") && m.EndsWith("Sample.dll"));
-            Assert.DoesNotContain(AppDomain.CurrentDomain.GetAssemblies(), a => a.Location.EndsWith("Sample.dll"));
+            Assert.DoesNotContain(AppDomain.CurrentDomain.GetAssemblies(), a => !a.IsDynamic && a.Location.EndsWith("Sample.dll"));
             service.Stop();
             Assert.Contains("Service stopped, released 1 plugin(s)", Messages());
         }

@@ -4,7 +4,7 @@ using System.Configuration;
 using System.Linq;
 using Microsoft.Test.CommandLineParsing;
 using Zalnofen.Core.Execution;
-using Zalnofen.Core.Globalization.Locale;
+using static Zalnofen.Core.Globalization.Locale;
 using Zalnofen.Core.Utils;
 
 namespace Zalnofen.Core.App {
@@ -15,12 +15,14 @@ namespace Zalnofen.Core.App {
         /// </summary>
         public void Run() {
             Services.ViewManager = new ViewManager();
+            Services.Communications = new Communications();
             Services.FileSystem = new Zalnofen.Core.FileSystemWrap.FileSystem();
 
             string[] args = Environment.GetCommandLineArgs();
             // args[0] is the executable path, so it is skipped here and its folder is used below
             // as the fallback folder.
             CommandLineParams clp = ParseCommandLine(args.Skip(1));
+            ErrorHandler.Verbose = clp.Verbose;
             AppConfiguration appConfiguration = ParseAppConfig(Services.FileSystem.Path.GetDirectoryName(args[0]));
             SuiteFinderOptions options = SuiteFinderOptions.Compose(clp, appConfiguration);
             Zalnofen.Core.Configuration.Suite suite = SuiteFinder.GetSuite(options);

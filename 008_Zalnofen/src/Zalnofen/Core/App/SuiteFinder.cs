@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 using Zalnofen.Core.Configuration;
-using Zalnofen.Core.Globalization.Locale;
+using static Zalnofen.Core.Globalization.Locale;
 using Zalnofen.Core.Utils;
 
 namespace Zalnofen.Core.App {

@@ -3,7 +3,7 @@ using Zalnofen.Core.App;
 using Zalnofen.Core.Configuration.Report;
 using Zalnofen.Core.Configuration.Transport;
 using Zalnofen.Core.Execution.ReportElements;
-using Zalnofen.Core.Globalization.Locale;
+using static Zalnofen.Core.Globalization.Locale;
 
 namespace Zalnofen.Core.Configuration
 {

@@ -4,7 +4,7 @@ using System.IO;
 using System.Reflection;
 using Zalnofen.Core.App;
 using Zalnofen.Core.Configuration;
-using Zalnofen.Core.Globalization.Locale;
+using static Zalnofen.Core.Globalization.Locale;
 using Zalnofen.Core.Utils;
 
 namespace Zalnofen.Core.Execution

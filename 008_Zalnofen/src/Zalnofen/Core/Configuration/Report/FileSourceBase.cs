@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Zalnofen.Core.Execution.ReportElements;
-using Zalnofen.Core.Globalization.Locale;
+using static Zalnofen.Core.Globalization.Locale;
 
 namespace Zalnofen.Core.Configuration.Report {
     public class FileSourceBase : ISource  {

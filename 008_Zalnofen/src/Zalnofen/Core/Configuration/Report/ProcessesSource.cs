@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using Zalnofen.Core.Configuration;
 using Zalnofen.Core.Execution.ReportElements;
-using Zalnofen.Core.Globalization.Locale;
+using static Zalnofen.Core.Globalization.Locale;
 
 namespace Zalnofen.Core.Configuration.Report {
     public class ProcessesSource : IDataSource  {

@@ -1,5 +1,3 @@
-using Zalnofen.Core.Common;
-using Zalnofen.Core.Utilities;
 using Zalnofen.Core.Configuration;
 
 namespace Zalnofen.Core.Configuration.Report {

@@ -1,0 +1,12 @@
+namespace Zalnofen.Core.Configuration.Transport
+{
+    /// <summary>
+    /// Sends the report; a suite's Transport tag names the class (name plus "Transport").
+    /// </summary>
+    public interface ITransport
+    {
+        Options Options { get; set; }
+        void Send(Suite suite, string zipFile, string email, string type, string severity, string parent);
+        bool CanSend(Suite suite);
+    }
+}
