@@ -25,7 +25,7 @@ namespace Security.Tests
         readonly string dir = Path.Combine(Path.GetTempPath(), "support-" + Guid.NewGuid());
         readonly List<string> errors = new List<string>();
 
-        class RecordingCommunications : ICommunications
+        internal class RecordingCommunications : ICommunications
         {
             readonly List<string> _errors;
             public RecordingCommunications(List<string> errors) { _errors = errors; }
@@ -54,13 +54,18 @@ namespace Security.Tests
             return path;
         }
 
-        static Suite Load(string file, string app = "")
+        internal static Suite Load(string file, string app = "")
         {
             return SuiteFinder.GetSuite(new SuiteFinderOptions { SuiteFile = file, AppName = app });
         }
 
-        /// <summary>The report folders as ScheduleRunner makes them, in the test's folder.</summary>
         Suite WithReportFolders(Suite suite)
+        {
+            return WithReportFolders(suite, dir);
+        }
+
+        /// <summary>The report folders as ScheduleRunner makes them, in the given folder.</summary>
+        internal static Suite WithReportFolders(Suite suite, string dir)
         {
             suite.WorkingFolder = Path.Combine(dir, "Report");
             suite.ImagesFolder = Path.Combine(suite.WorkingFolder, Branding.ReportImages);

@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using Zalnofen.Core.Configuration;
 using Zalnofen.Core.Execution;
-using Zalnofen.Core.Globalization.Locale;
+using static Zalnofen.Core.Globalization.Locale;
 using Zalnofen.UI.View;
 using Zalnofen.UI.ViewModel;
 

@@ -1,11 +1,10 @@
 using System.ComponentModel;
 using Zalnofen.Core.Configuration;
 using Zalnofen.Core.Execution;
-using Zalnofen.Core.Globalization.Locale;
-using Zalnofen.Core.Services;
+using static Zalnofen.Core.Globalization.Locale;
+using static Zalnofen.Core.Services;
 using Zalnofen.Core.App;
 using Zalnofen.Core.Utils;
-using Zalnofen.Core.Services.FileSystem;
 
 namespace Zalnofen.UI.ViewModel
 {
@@ -76,20 +75,20 @@ namespace Zalnofen.UI.ViewModel
         private static void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // Unlocks the view whether the run finished, failed or was cancelled.
-            ViewManager.UnlockView();
+            Core.Services.ViewManager.UnlockView();
         }
 
         public void Start()
         {
             // Locks navigation before starting. Cancelling the lock calls CancelAsync on the
             // worker. RunWorkerAsync throws if the worker is already busy.
-            ViewManager.LockView(_backgroundWorker.CancelAsync);
+            Core.Services.ViewManager.LockView(_backgroundWorker.CancelAsync);
             _backgroundWorker.RunWorkerAsync();
         }
 
         public void ViewReport()
         {
-            WebHelper.ShowHtml(Path.Combine(_suite.WorkingFolder, "index.html"));
+            WebHelper.ShowHtml(FileSystem.Path.Combine(_suite.WorkingFolder, "index.html"));
         }
 
         public void SendReport(string email, string type,string severity,string parent)

@@ -1,8 +1,7 @@
 using Zalnofen.Core.Execution;
 using Zalnofen.Core.Execution.ReportElements;
-using Zalnofen.Core.Globalization.Locale;
+using static Zalnofen.Core.Globalization.Locale;
 using Zalnofen.Core.Configuration;
-using Zalnofen.Core.Services.FileSystem;
 
 namespace Zalnofen.UI.ViewModel
 {

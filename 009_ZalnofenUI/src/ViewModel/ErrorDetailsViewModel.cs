@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Zalnofen.Core.Execution;
 using Zalnofen.Core.Execution.ReportElements;
-using Zalnofen.Core.Globalization.Locale;
+using static Zalnofen.Core.Globalization.Locale;
 using Zalnofen.Core.Configuration;
 using System;
 using Zalnofen.Core.Utils;

@@ -4,8 +4,8 @@ using System.Windows.Forms;
 using Zalnofen.Core.Configuration;
 using Zalnofen.Core.Execution;
 using Zalnofen.Core.Execution.ReportElements;
-using Zalnofen.Core.Globalization.Locale;
-using Zalnofen.Core.Services;
+using static Zalnofen.Core.Globalization.Locale;
+using static Zalnofen.Core.Services;
 using System.Text.RegularExpressions;
 
 namespace Zalnofen.UI.ViewModel
@@ -33,6 +33,14 @@ namespace Zalnofen.UI.ViewModel
         #endregion
 
         #region Internal methods
+
+        /// <summary>
+        /// The suite's Setup options (Width, Height) for the master form.
+        /// </summary>
+        public Options Options
+        {
+            get { return _suite.Options; }
+        }
 
         public string GetCaption()
         {

@@ -6,8 +6,8 @@ using System.Windows.Forms;
 using Zalnofen.Core.Configuration;
 using Zalnofen.Core.Execution;
 using Zalnofen.Core.Execution.ReportElements;
-using Zalnofen.Core.Globalization.Locale;
-using Zalnofen.Core.Services;
+using static Zalnofen.Core.Globalization.Locale;
+using static Zalnofen.Core.Services;
 
 namespace Zalnofen.UI.ViewModel
 {
@@ -36,7 +36,7 @@ namespace Zalnofen.UI.ViewModel
                 var graphics = Graphics.FromImage(bitmap);
                 graphics.CopyFromScreen(screen.Bounds.X, screen.Bounds.Y, 0, 0, screen.Bounds.Size, CopyPixelOperation.SourceCopy);
                 imgPath = Core.Services.FileSystem.Path.Combine(_suite.ImagesFolder, "Screenshot.png");
-                bitmap.Save(imgPath, ImageFormat.Png);
+                using (var stream = File.Create(imgPath)) bitmap.Save(stream, ImageFormat.Png);
 
                 // Create image element
                 _suite.TempData[TempDataKeys.ScreenshotKey] = new ReportImageList(_suite, string.Format("..\\{0}\\{1}", Core.App.Branding.ReportImages, "Screenshot.png"));

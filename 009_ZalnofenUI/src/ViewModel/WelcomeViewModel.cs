@@ -1,5 +1,5 @@
 using Zalnofen.Core.Configuration;
-using Zalnofen.Core.Globalization.Locale;
+using static Zalnofen.Core.Globalization.Locale;
 
 namespace Zalnofen.UI.ViewModel
 {

@@ -80,9 +80,12 @@ namespace Zalnofen.Core.Execution
             }
 
             worker.ReportProgress(4, Strings.CollectZipData);
-            _suite.ZipFile = _suite.WorkingFolder + ".zip";
-            File.Delete(_suite.ZipFile);
-            System.IO.Compression.ZipFile.CreateFromDirectory(_suite.WorkingFolder, _suite.ZipFile);
+            // Made outside the folder it holds, then moved into it, so that removing the report
+            // folder removes the zip too.
+            string zipFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".zip");
+            System.IO.Compression.ZipFile.CreateFromDirectory(_suite.WorkingFolder, zipFile);
+            _suite.ZipFile = Path.Combine(_suite.WorkingFolder, "report.zip");
+            File.Move(zipFile, _suite.ZipFile);
 
             worker.ReportProgress(5, Strings.CollectStepReady);
         }

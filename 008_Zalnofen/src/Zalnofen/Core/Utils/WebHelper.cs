@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics;
 
 namespace Zalnofen.Core.Utils
@@ -5,11 +6,15 @@ namespace Zalnofen.Core.Utils
     public static class WebHelper
     {
         /// <summary>
-        /// Opens a page or web address in the user's browser.
+        /// Opens a page or web address in the user's browser. Mono can't open a document through
+        /// the shell, so on Unix xdg-open does it.
         /// </summary>
         public static void ShowHtml(string path)
         {
-            Process.Start(path);
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                Process.Start(new ProcessStartInfo("xdg-open", "\"" + path.Replace('\\', '/') + "\"") { UseShellExecute = false });
+            else
+                Process.Start(path);
         }
     }
 }
