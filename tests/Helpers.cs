@@ -27,24 +27,24 @@ namespace Security.Tests
             Find<Button>(form, buttonName).PerformClick();
         }
 
-        /// <summary>Runs the action and closes each modal dialog it opens; returns how many it closed.</summary>
-        public static int DismissingDialogs(Action action)
+        /// <summary>
+        /// Runs the action and hands each modal dialog it opens to handle (by default: close it);
+        /// returns how many it opened.
+        /// </summary>
+        public static int DismissingDialogs(Action action, Action<Form> handle = null)
         {
-            int closed = 0;
+            var seen = new System.Collections.Generic.HashSet<Form>();
             using (var timer = new Timer { Interval = 100 })
             {
                 timer.Tick += (s, e) =>
                 {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                    {
-                        closed++;
-                        f.Close();
-                    }
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && seen.Add(f)).ToList())
+                        (handle ?? (d => d.Close()))(f);
                 };
                 timer.Start();
                 action();
             }
-            return closed;
+            return seen.Count;
         }
     }
 }

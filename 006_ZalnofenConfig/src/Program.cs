@@ -66,6 +66,8 @@ namespace ZalnofenConfig
                 Environment.Exit(0);
             }
 
+            Logging.Logging.Init();
+
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             // The mutexes stay in static fields, so they are held for as long as the form runs.
