@@ -1,3 +1,4 @@
+extern alias devconfig;
 using System;
 using System.IO;
 using System.Linq;
@@ -75,7 +76,7 @@ namespace Security.Tests
         [Fact]
         public void ConfigureFormSavesTheChosenDeviceForTheUser()
         {
-            var form = new ZalnofenConfig.ConfigureForm();
+            var form = new devconfig::ZalnofenConfig.ConfigureForm();
             form.Show();
             int dialogs = Helpers.DismissingDialogs(() => Helpers.Click(form, "selectButton"), dialog =>
             {
@@ -93,7 +94,7 @@ namespace Security.Tests
                 Assert.Equal("Jane's phone", key.GetValue("DeviceName"));
                 Assert.Equal("kept", key.GetValue("EmergencyPass"));
             }
-            form = new ZalnofenConfig.ConfigureForm();
+            form = new devconfig::ZalnofenConfig.ConfigureForm();
             Assert.Equal("Zalnofen Device Configuration - Paired", form.Text);
             Assert.Equal("00:11:22:33:44:55", Helpers.Find<Label>(form, "addressValueLabel").Text);
             form.Dispose();
@@ -112,7 +113,7 @@ namespace Security.Tests
             Assert.Equal("", dialog.GetDeviceAddress());
             dialog.Close();
 
-            var form = new ZalnofenConfig.ConfigureForm();
+            var form = new devconfig::ZalnofenConfig.ConfigureForm();
             form.Show();
             Helpers.DismissingDialogs(() => Helpers.Click(form, "selectButton"), d => Helpers.Click(d, "cancelButton"));
             Assert.False(Helpers.Find<Button>(form, "saveButton").Enabled);

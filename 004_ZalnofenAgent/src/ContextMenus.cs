@@ -356,7 +356,7 @@ namespace ZalnofenAgent
         {
             try
             {
-                Process.Start(assemblyPath + @"\ZalnofenConfigWizard.exe");
+                Process.Start(Path.Combine(assemblyPath, "ZalnofenConfigWizard.exe"));
             }
             catch (Exception e1)
             {
@@ -369,7 +369,7 @@ namespace ZalnofenAgent
         {
             try
             {
-                Process.Start(assemblyPath + @"\ZalnofenDevConfig.exe");
+                Process.Start(Path.Combine(assemblyPath, "ZalnofenDevConfig.exe"));
             }
             catch (Exception e1)
             {
@@ -381,7 +381,7 @@ namespace ZalnofenAgent
         {
             try
             {
-                Process.Start(assemblyPath + @"\PairBTDeviceWizard.exe");
+                Process.Start(Path.Combine(assemblyPath, "PairBTDeviceWizard.exe"));
             }
             catch (Exception e1)
             {
@@ -392,7 +392,7 @@ namespace ZalnofenAgent
         {
             try
             {
-                Process.Start(assemblyPath + @"\PairBTDevice.exe");
+                Process.Start(Path.Combine(assemblyPath, "PairBTDevice.exe"));
             }
             catch (Exception e1)
             {
@@ -403,7 +403,7 @@ namespace ZalnofenAgent
         {
             try
             {
-                Process.Start(assemblyPath + @"\PairBluetoothDevice.exe");
+                Process.Start(Path.Combine(assemblyPath, "PairBluetoothDevice.exe"));
             }
             catch (Exception e1)
             {
@@ -417,7 +417,7 @@ namespace ZalnofenAgent
             {
                 // This blocks the UI thread until the applet closes, so the registry is re-read
                 // only after the applet has had a chance to change it.
-                var proc = Process.Start(assemblyPath + @"\ProximityLocker.exe");
+                var proc = Process.Start(Path.Combine(assemblyPath, "ProximityLocker.exe"));
                 // If the applet does not launch as a new process, Process.Start returns null. The
                 // null dereference then lands in the catch below and shows the "cancelled"
                 // message.
@@ -531,7 +531,7 @@ namespace ZalnofenAgent
         {
             try
             {
-                Process.Start(assemblyPath + @"\ZalnofenSupport.exe");
+                Process.Start(Path.Combine(assemblyPath, "ZalnofenSupport.exe"));
             }
             catch (Exception e1)
             {
@@ -586,7 +586,7 @@ namespace ZalnofenAgent
         {            
             try
             {
-                Process.Start(assemblyPath + @"\ZalnofenQRCodeReader.exe");
+                Process.Start(Path.Combine(assemblyPath, "ZalnofenQRCodeReader.exe"));
             }
             catch (Exception e1)
             {
@@ -650,7 +650,7 @@ namespace ZalnofenAgent
         {
             try
             {
-                Process.Start(assemblyPath + @"\ZalnofenGINA.Configuration.exe");
+                Process.Start(Path.Combine(assemblyPath, "ZalnofenGINA.Configuration.exe"));
             }
             catch (Exception e1)
             {
@@ -662,7 +662,7 @@ namespace ZalnofenAgent
         {
             try
             {
-                Process.Start(assemblyPath + @"\MelbeVik.exe");
+                Process.Start(Path.Combine(assemblyPath, "MelbeVik.exe"));
             }
             catch (Exception e1)
             {             
@@ -676,7 +676,7 @@ namespace ZalnofenAgent
             {
                 // Unlike the other applets, this one and the two interval tools live in the
                 // BluetoothService subfolder.
-                Process.Start(assemblyPath + @"\BluetoothService\LocalAdminFallback.exe");
+                Process.Start(Path.Combine(assemblyPath, "BluetoothService", "LocalAdminFallback.exe"));
             }
             catch (Exception e1)
             {
@@ -688,7 +688,7 @@ namespace ZalnofenAgent
         {
             try
             {
-                Process.Start(assemblyPath + @"\BluetoothService\SearchInterval.exe");
+                Process.Start(Path.Combine(assemblyPath, "BluetoothService", "SearchInterval.exe"));
             }
             catch (Exception e1)
             {
@@ -700,7 +700,7 @@ namespace ZalnofenAgent
         {
             try
             {
-                Process.Start(assemblyPath + @"\BluetoothService\InquiryInterval.exe");
+                Process.Start(Path.Combine(assemblyPath, "BluetoothService", "InquiryInterval.exe"));
             }
             catch (Exception e1)
             {

@@ -9,10 +9,10 @@ using System.Data.SQLite;
 
 namespace ZalnofenAgent
 {
-	class SQLiteHandlerCP
+	class SQLiteHandler
 	{	
 		static private string lastError = "";
-		private SQLiteHandlerCP()
+		private SQLiteHandler()
 		{
 		}
 		
@@ -48,7 +48,7 @@ namespace ZalnofenAgent
 				try
 				{
 					String folder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
-					String filename = folder + "\\Zalnofen\\Zalnofen.sqlite.tmp";
+					String filename = Path.Combine(folder, "Zalnofen", "Zalnofen.sqlite.tmp");
 					filePath = filename;
 
 				}
@@ -112,6 +112,7 @@ namespace ZalnofenAgent
 			{
 				try
 				{
+					Directory.CreateDirectory(Path.GetDirectoryName(DataBaseFile));
 					SQLiteConnection.CreateFile(DataBaseFile);
 					flag = true;
 				}
@@ -1860,6 +1861,41 @@ namespace ZalnofenAgent
 				lastError = "Argument for parameter existingInviolateUsername cannot be null or empty in method GetInviolateRecordIDs.";
 			}
 			return output;
+		}
+		/// <summary>
+		/// Gets the record entries for a specified user name in the Inviolate tables.
+		/// </summary>
+		/// <param name="existingInviolateUsername">User name for which the Inviolate record entries are to be read.</param>
+		/// <returns>The user's InviolateRecords rows, each with the columns record_id, pwd_group, record_name, data_three, data_one, data_two, description, salt_one, salt_two, url and record_user_name.</returns>
+		internal static string[][] getInviolateRecords(string existingInviolateUsername)
+		{
+			lastError = "";
+			string[] columns = { "record_id", "pwd_group", "record_name", "data_three", "data_one", "data_two", "description", "salt_one", "salt_two", "url", "record_user_name" };
+			List<string[]> output = new List<string[]>();
+			try
+			{
+				using (SQLiteConnection Conn = new SQLiteConnection(ConnectionString))
+				{
+					Conn.Open();
+					string query = "SELECT * FROM InviolateRecords WHERE inviolate_profile_id IN ( SELECT inviolate_profile_id FROM InviolateProfiles WHERE user_name=@userName )";
+					using (SQLiteCommand cmd = new SQLiteCommand(query, Conn))
+					{
+						cmd.Parameters.AddWithValue("@userName", existingInviolateUsername);
+						using (SQLiteDataReader results = cmd.ExecuteReader())
+						{
+							while (results.Read())
+							{
+								output.Add(columns.Select(column => results[column].ToString()).ToArray());
+							}
+						}
+					}
+				}
+			}
+			catch (Exception e)
+			{
+				lastError = "Exception in method getInviolateRecords.\n" + e.Message;
+			}
+			return output.ToArray();
 		}
 	}
 }
