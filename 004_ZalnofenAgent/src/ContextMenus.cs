@@ -265,9 +265,9 @@ namespace ZalnofenAgent
             deleteInviolateAccount.Text = "Delete Inviolate Account";
             deleteInviolateAccount.Click += new EventHandler(DeleteInviolateAccount_Click);
             deleteInviolateAccount.Image = Properties.Resources.inviolate;
-            // This item is never added to the menu here. Its Enabled state is still switched by
-            // the Inviolate handlers.
+            // Its Enabled state is switched by the Inviolate handlers.
             deleteInviolateAccount.Enabled = false;
+            menu.Items.Add(deleteInviolateAccount);
 
             sep = new ToolStripSeparator();
             menu.Items.Add(sep);
