@@ -205,13 +205,12 @@ namespace Security.Tests
             Suite suite = WithReportFolders(Load(Helpers.Output("Support.Zalnofen")));
             var worker = new BackgroundWorker { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
             var steps = new List<string>();
-            worker.ProgressChanged += (s, e) => { steps.Add((string)e.UserState); if (e.ProgressPercentage == 2) worker.CancelAsync(); };
-            worker.DoWork += (s, e) => new ReportGenerator(suite).Run(worker);
-            worker.RunWorkerAsync();
-            while (worker.IsBusy)
-                System.Windows.Forms.Application.DoEvents();
+            worker.ProgressChanged += (s, e) => steps.Add((string)e.UserState);
+            worker.CancelAsync();
+            new ReportGenerator(suite).Run(worker);
 
-            Assert.Equal(new[] { Locale.Strings.CollectStepCopyTemplate, Locale.Strings.CollectStepCreateIndexTemplate }, steps);
+            Assert.Equal(new[] { Locale.Strings.CollectStepCopyTemplate }, steps);
+            Assert.False(File.Exists(Path.Combine(suite.WorkingFolder, "index.html")));
             Assert.Equal("", suite.ZipFile);
         }
 

@@ -75,6 +75,8 @@ namespace TestWizard
 
             
 
+            Logging.Logging.Init();
+
             Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
 

@@ -8,6 +8,7 @@ using System.Diagnostics;
 using Microsoft.Win32;
 using Wizard.UI;
 using log4net;
+using ZalnofenConfig;
 using System.ServiceProcess;
 using System.DirectoryServices.AccountManagement;
 
@@ -446,7 +447,7 @@ namespace TestWizard
             {
                 try
                 {
-                    Process.Start(curPath + @"\ZalnofenAgent.exe");
+                    Process.Start(System.IO.Path.Combine(curPath, "ZalnofenAgent.exe"));
                 }
                 catch (Exception ex)
                 {
