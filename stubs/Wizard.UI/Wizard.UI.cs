@@ -39,7 +39,6 @@ namespace Wizard.UI
         public event CancelEventHandler SetActive;
         public event WizardPageEventHandler WizardNext;
         public event WizardPageEventHandler WizardBack;
-        public event CancelEventHandler WizardFinish;
 
         public InternalWizardPage()
         {
@@ -92,14 +91,6 @@ namespace Wizard.UI
             var e = new WizardPageEventArgs();
             if (WizardBack != null)
                 WizardBack(this, e);
-            return e;
-        }
-
-        internal CancelEventArgs OnWizardFinish()
-        {
-            var e = new CancelEventArgs();
-            if (WizardFinish != null)
-                WizardFinish(this, e);
             return e;
         }
     }
@@ -176,8 +167,8 @@ namespace Wizard.UI
         }
 
         /// <summary>
-        /// Does what the button does: Next and Back ask the page, then move; Finish asks the page,
-        /// then closes the wizard with OK.
+        /// Does what the button does: Next and Back ask the page, then move; Finish closes the
+        /// wizard with OK.
         /// </summary>
         public void PressButton(WizardButtons button)
         {
@@ -185,11 +176,8 @@ namespace Wizard.UI
                 return;
             if (button == WizardButtons.Finish)
             {
-                if (!_activePage.OnWizardFinish().Cancel)
-                {
-                    DialogResult = DialogResult.OK;
-                    Close();
-                }
+                DialogResult = DialogResult.OK;
+                Close();
                 return;
             }
             WizardPageEventArgs e = button == WizardButtons.Next ? _activePage.OnWizardNext() : _activePage.OnWizardBack();
