@@ -158,6 +158,30 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void CreateAccountOnServerHandsTheSignUpAddressToTheBrowser()
+        {
+            Directory.CreateDirectory(config);
+            string opened = Path.Combine(config, "opened.txt"), xdgOpen = Path.Combine(config, "xdg-open");
+            File.WriteAllText(xdgOpen, "#!/bin/sh\necho \"$1\" > " + opened + "\n");
+            Process.Start("chmod", "+x " + xdgOpen).WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", config + ":" + path);
+            Set(@"SOFTWARE\Zalnofen\Wizard", "Completed", 1);
+            Set(@"SOFTWARE\Zalnofen\TypeOfSecurity", "Type", "Website");
+            try
+            {
+                Assert.Equal(0, Helpers.DismissingDialogs(SubItem(new ContextMenus().Create(), "OTP", "Create Account on Server").PerformClick));
+                for (int i = 0; i < 100 && !File.Exists(opened); i++)
+                    Thread.Sleep(100);
+                Assert.Equal("https://otp-server.example/hotp/account-request.php\n", File.ReadAllText(opened));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
+        }
+
+        [Fact]
         public void TheSchemaIsVerifiedAndErrorsAreKeptInLastError()
         {
             Assert.False(SQLiteHandler.verifyDatabaseSchema());

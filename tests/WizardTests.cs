@@ -262,7 +262,13 @@ namespace Security.Tests
             Assert.Equal(1, Helpers.DismissingDialogs(() => sheet.PressButton(WizardButtons.Next)));
             Assert.IsType<AuthenticateUserPage>(Active(sheet));
             Assert.Equal(User, context.UserName);
-            sheet.Close();
+
+            // The buttons stand side by side inside the window, and Cancel closes it.
+            Button[] buttons = new[] { "backButton", "nextButton", "finishButton", "cancelButton" }.Select(n => Helpers.Find<Button>(sheet, n)).ToArray();
+            Assert.All(buttons.Skip(1).Zip(buttons, (right, left) => right.Left - left.Right), gap => Assert.True(gap >= 0));
+            Assert.True(buttons[3].Right <= sheet.ClientSize.Width);
+            Helpers.Click(sheet, "cancelButton");
+            Assert.True(sheet.IsDisposed);
         }
     }
 }

@@ -574,7 +574,7 @@ namespace ZalnofenAgent
             // Site to create account for Android HOTP
             try
             {
-                Process.Start("https://otp-server.example/hotp/account-request.php");
+                Zalnofen.Core.Utils.WebHelper.ShowHtml("https://otp-server.example/hotp/account-request.php");
             }
             catch (Exception e1)
             {

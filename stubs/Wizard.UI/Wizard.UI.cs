@@ -118,14 +118,16 @@ namespace Wizard.UI
                 buttons[i].Anchor = AnchorStyles.Top | AnchorStyles.Right;
                 _buttonPanel.Controls.Add(buttons[i]);
             }
-            _buttonPanel.Resize += (sender, e) =>
+            _buttonPanel.Layout += (sender, e) =>
             {
-                for (int i = 0; i < buttons.Length; i++)
-                    buttons[i].Location = new Point(_buttonPanel.Width - 4 * 81 - 6 + i * 81, 11);
+                int x = _buttonPanel.Width;
+                for (int i = buttons.Length - 1; i >= 0; i--)
+                    buttons[i].Location = new Point(x -= buttons[i].Width + 6, 11);
             };
             _backButton.Click += (sender, e) => PressButton(WizardButtons.Back);
             _nextButton.Click += (sender, e) => PressButton(WizardButtons.Next);
             _finishButton.Click += (sender, e) => PressButton(WizardButtons.Finish);
+            _cancelButton.Click += (sender, e) => Close();
             Controls.Add(_pagePanel);
             Controls.Add(_buttonPanel);
             CancelButton = _cancelButton;
