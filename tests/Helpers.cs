@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Xunit;
 
@@ -25,6 +27,38 @@ namespace Security.Tests
         public static void Click(Control form, string buttonName)
         {
             Find<Button>(form, buttonName).PerformClick();
+        }
+
+        [DllImport("libc")]
+        static extern int seteuid(uint euid);
+
+        [DllImport("libc")]
+        static extern int chmod(string path, uint mode);
+
+        /// <summary>
+        /// Calls the type's FileSearch on a folder with two subfolders, as a user who may not read the
+        /// first one listed; the second holds the pairing wizard. True when the search finds it.
+        /// </summary>
+        public static bool SearchPastAnUnreadableFolder(string dir, Type type)
+        {
+            string windir = Path.Combine(dir, "windir");
+            Directory.CreateDirectory(Path.Combine(windir, "a"));
+            Directory.CreateDirectory(Path.Combine(windir, "b"));
+            string[] folders = Directory.GetDirectories(windir);
+            string wizard = Path.Combine(folders[1], "DevicePairingWizard.exe");
+            File.WriteAllText(wizard, "");
+            chmod(folders[0], 0);
+            MethodInfo search = type.GetMethod("FileSearch", BindingFlags.NonPublic | BindingFlags.Static);
+            Assert.Equal(0, seteuid(65534));
+            try
+            {
+                return (string)search.Invoke(null, new object[] { windir }) == wizard;
+            }
+            finally
+            {
+                seteuid(0);
+                chmod(folders[0], Convert.ToUInt32("755", 8));
+            }
         }
 
         /// <summary>

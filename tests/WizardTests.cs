@@ -89,20 +89,38 @@ namespace Security.Tests
             return Helpers.Find<Button>(sheet, "nextButton").Enabled;
         }
 
-        /// <summary>Runs ProgressPage until it moves on to CompletePage.</summary>
-        static void Progress(CreateUserContext context)
+        /// <summary>
+        /// Runs ProgressPage, with controls that refuse a call from another thread, until it moves on
+        /// to CompletePage or offers Back after a failure; returns how many boxes it showed.
+        /// </summary>
+        static int Progress(CreateUserContext context, Type ending = null)
         {
             var sheet = new WizardSheet();
+            sheet.Pages.Add(new InternalWizardPage());
             sheet.Pages.Add(new ProgressPage(context));
             sheet.Pages.Add(new CompletePage(context));
             sheet.Show();
-            for (int i = 0; i < 1800 && !(Active(sheet) is CompletePage); i++)
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
             {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(50);
+                int boxes = Helpers.DismissingDialogs(() =>
+                {
+                    sheet.PressButton(WizardButtons.Next);
+                    for (int i = 0; i < 1800 && !(Active(sheet) is CompletePage) && !Helpers.Find<Button>(sheet, "backButton").Enabled; i++)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(50);
+                    }
+                });
+                Assert.IsType(ending ?? typeof(CompletePage), Active(sheet));
+                Assert.Equal(Cursors.Default, Active(sheet).Cursor);
+                return boxes;
             }
-            Assert.IsType<CompletePage>(Active(sheet));
-            sheet.Close();
+            finally
+            {
+                Control.CheckForIllegalCrossThreadCalls = false;
+                sheet.Close();
+            }
         }
 
         [Fact]
@@ -137,6 +155,8 @@ namespace Security.Tests
             Assert.Equal("Pet?", Value(answers, "q1"));
             Assert.Equal(EncryptDecrypt.EncryptString("Rex", "rexosloblue"), Value(answers, "a1"));
             Assert.Equal("Phone", Value(@"SOFTWARE\Zalnofen\ZalnofenService\Profiles\" + User, "DeviceName"));
+            // No emergency password is stored unless the wizard's configuration sets one.
+            Assert.Null(Value(@"SOFTWARE\Zalnofen\ZalnofenService\Profiles\" + User, "EmergencyPass"));
             Assert.Equal("/tmp/photo.png", Value(@"SOFTWARE\ZalnofenGINA", "TileImage"));
             Assert.Equal("True", Value(@"SOFTWARE\ZalnofenGINA", "LocalAdminFallback"));
             Assert.Equal("Workstation", Value(@"SOFTWARE\Zalnofen\TypeOfSecurity", "Type"));
@@ -148,6 +168,48 @@ namespace Security.Tests
                 Assert.Equal("ZalnofenQRCodeReader", tap.GetValue(""));
             Assert.Equal(new[] { "Zalnofen Stopped", "ZalnofenGina Stopped" }, File.ReadAllLines(services));
             Assert.Equal(new[] { "ZalnofenService.exe --start", "ZalnofenGina.Service.ServiceHost.exe --start", "ZalnofenLocker.exe" }, File.ReadAllLines(applets));
+        }
+
+        [Fact]
+        public void AFailedStepKeepsTheWizardOnTheProgressPageAndRestoresProximityLocking()
+        {
+            using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Zalnofen\Proximity"))
+                key.SetValue("Locking", 1, RegistryValueKind.DWord);
+            CreateUserContext context = Context("Workstation");
+            context.BluetoothDeviceName = null;
+            Assert.Equal(1, Progress(context, typeof(ProgressPage)));
+            Assert.Equal(1, Value(@"SOFTWARE\Zalnofen\Proximity", "Locking"));
+            Assert.Null(Value(@"SOFTWARE\Zalnofen\Wizard", "Completed"));
+
+            // The service's program is missing, so starting it throws.
+            File.Delete(Helpers.Output(@"BluetoothService/ZalnofenService.exe"));
+            Assert.Equal(1, Progress(Context("Website"), typeof(ProgressPage)));
+            Assert.Null(Value(@"SOFTWARE\Zalnofen\Wizard", "Completed"));
+        }
+
+        [Fact]
+        public void StopAndDisableStopsTheServiceAndSaysWhenItCannot()
+        {
+            using (var controller = new ServiceAndCPController())
+            {
+                controller.Show();
+                Assert.Equal("Running", Helpers.Find<TextBox>(controller, "serviceStatusTB").Text);
+                Helpers.Click(controller, "stopAndDisableButton");
+                Assert.Equal("ZalnofenGina Stopped", File.ReadAllLines(services)[1]);
+            }
+            File.WriteAllLines(services, new[] { "ZalnofenGina Running" });
+            using (var controller = new ServiceAndCPController())
+            {
+                controller.Show();
+                File.WriteAllLines(services, new[] { "Zalnofen Running" });
+                Assert.Equal(1, Helpers.DismissingDialogs(() => Helpers.Click(controller, "stopAndDisableButton")));
+            }
+        }
+
+        [Fact]
+        public void ThePairingWizardIsFoundPastAFolderThatCannotBeRead()
+        {
+            Assert.True(Helpers.SearchPastAnUnreadableFolder(dir, typeof(PairBTKeyDevicePage)));
         }
 
         static object[] Plugins()
@@ -168,6 +230,13 @@ namespace Security.Tests
             sheet.PressButton(WizardButtons.Next);
             Assert.Equal("LocalMachinePlugin", context.PluginSelected);
             Assert.Equal(new object[] { "12FA152D-A2E3-4C8D-9535-5DCD49DFCB6D", "12FA152D-A2E3-4C8D-9535-5DCD49DFCB6D", 10, 0, 0 }, Plugins());
+
+            // Custom settings, then default settings again.
+            sheet.PressButton(WizardButtons.Back);
+            Helpers.DismissingDialogs(() => Helpers.Find<CheckBox>(page, "useCustCheckBox").Checked = true, dialog => Helpers.Click(dialog, "okButton"));
+            Assert.Equal("Custom Settings", context.LocalMachineOption);
+            Helpers.Find<CheckBox>(page, "useDefCheckBox").Checked = true;
+            Assert.Equal("Default Settings", context.LocalMachineOption);
 
             sheet.PressButton(WizardButtons.Back);
             Assert.Equal(1, Helpers.DismissingDialogs(() => Helpers.Find<CheckBox>(page, "radiusCheckBox").Checked = true, dialog =>

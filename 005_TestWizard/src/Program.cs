@@ -68,7 +68,12 @@ namespace TestWizard
                 Process[] agent_procs = Process.GetProcessesByName("ZalnofenAgent");
                 foreach (Process proc in agent_procs)
                 {
-                    proc.Kill();
+                    // One process that can't be killed (gone already, or no access) leaves the others to kill.
+                    try
+                    {
+                        proc.Kill();
+                    }
+                    catch (Exception) { }
                 }
             }
             catch (Exception) { }

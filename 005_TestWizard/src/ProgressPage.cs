@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using System.ComponentModel;
+using System.Configuration;
 using System.Security.Principal;
 using System.Security.AccessControl;
 using System.Windows.Forms;
@@ -61,6 +62,7 @@ namespace TestWizard
             progressBar.Minimum = 0;
             progressBar.Maximum = 100;
             SetWizardButtons(WizardButtons.None);
+            this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
 
             BackgroundWorker worker = new BackgroundWorker();
 
@@ -79,8 +81,6 @@ namespace TestWizard
 
         void worker_DoWork(object sender, DoWorkEventArgs e)
         {
-            this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
-            
             int wizardTo = 1;
 
             // Get the BackgroundWorker that raised this event.
@@ -104,7 +104,7 @@ namespace TestWizard
             {
                 wizardTo = 1;
 
-                progressMsgLabel.Text = "Registering Bluetooth Key Device...";
+                worker.ReportProgress(i, "Registering Bluetooth Key Device...");
                 m_Logger.InfoFormat("Registering Bluetooth Key Device...");
 
                 bool result;
@@ -114,6 +114,7 @@ namespace TestWizard
                 if (!result)
                 {
                     MessageBox.Show("Device Registration failure.", "Zalnofen Configuration", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    e.Cancel = true;
                     return;
                 }
 
@@ -126,7 +127,7 @@ namespace TestWizard
                 m_Logger.InfoFormat("Registering Bluetooth Key Device completed.");
 
                 //5-Register type of security
-                progressMsgLabel.Text = "Registering type of security...";
+                worker.ReportProgress(i, "Registering type of security...");
 
                 using (var key = Registry.LocalMachine.CreateSubKey(TYPEOFSECURITY_KEY, RegistryKeyPermissionCheck.ReadWriteSubTree))
                 {
@@ -146,13 +147,13 @@ namespace TestWizard
                 System.Threading.Thread.Sleep(1000);
 
                 //6-Uninstall the Credential Provider
-                progressMsgLabel.Text = "Disabling Zalnofen Credential Provider...";
+                worker.ReportProgress(i, "Disabling Zalnofen Credential Provider...");
                 UninstallCredentialProvider();
 
                 System.Threading.Thread.Sleep(2000);
 
                 //7 - Stop and restart service
-                progressMsgLabel.Text = "Stopping and starting Zalnofen service with new configuration...";
+                worker.ReportProgress(i, "Stopping and starting Zalnofen service with new configuration...");
                 m_Logger.InfoFormat("Stopping and starting Zalnofen service with new configuration...");
                 StopAndStartZalnofenService();
                 for (; i < 90; i++)
@@ -211,7 +212,7 @@ namespace TestWizard
                     worker.ReportProgress(i);
                 }
 
-                progressMsgLabel.Text = "Registering Bluetooth Key Device...";
+                worker.ReportProgress(i, "Registering Bluetooth Key Device...");
                 m_Logger.InfoFormat("Registering Bluetooth Key Device...");
                 
                 bool result;
@@ -221,6 +222,7 @@ namespace TestWizard
                 if (!result)
                 {      
                     MessageBox.Show("Device Registration failure.", "Zalnofen Configuration", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    e.Cancel = true;
                     return;
                 }
 
@@ -233,7 +235,7 @@ namespace TestWizard
                 m_Logger.InfoFormat("Registering Bluetooth Key Device completed.");
 
                 //3-Setup emergency password
-                progressMsgLabel.Text = "Setting up emergency password...";
+                worker.ReportProgress(i, "Setting up emergency password...");
                 m_Logger.InfoFormat("Setting up emergency password...");
 
                 result = SetupEmergencyPassword(_context.UserName);
@@ -241,6 +243,7 @@ namespace TestWizard
                 if (!result)
                 {
                     MessageBox.Show("Emergency Password setup failure.", "Zalnofen Configuration", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    e.Cancel = true;
                     return;
                 }
                 for (; i < 50; i++)
@@ -253,7 +256,7 @@ namespace TestWizard
 
 
                 //4-Setup tile image
-                progressMsgLabel.Text = "Setting up login tile image...";
+                worker.ReportProgress(i, "Setting up login tile image...");
                 m_Logger.InfoFormat("Setting up login tile image...");
                 
                 Settings.Get.TileImage = _context.MyPhotoFileName;
@@ -267,7 +270,7 @@ namespace TestWizard
                 m_Logger.InfoFormat("Setting up login tile image completed.");
 
                 //5-Enable local fallback
-                progressMsgLabel.Text = "Setting up local admin fallback...";
+                worker.ReportProgress(i, "Setting up local admin fallback...");
                 m_Logger.InfoFormat("Setting up local admin fallback...");
 
                 if (_context.LocalAdminOption.Equals("True"))
@@ -288,7 +291,7 @@ namespace TestWizard
                 m_Logger.InfoFormat("Setting up local admin fallback completed.");
 
                 //6-Tap extention
-                progressMsgLabel.Text = "Setting up tap extention...";
+                worker.ReportProgress(i, "Setting up tap extention...");
                 m_Logger.InfoFormat("Setting up tap extention...");
 
                 try
@@ -322,7 +325,7 @@ namespace TestWizard
 
 
                 //7-Restart zalnofen service to pick the new configuration
-                progressMsgLabel.Text = "Stopping and starting Zalnofen service with new configuration...";
+                worker.ReportProgress(i, "Stopping and starting Zalnofen service with new configuration...");
                 m_Logger.InfoFormat("Stopping and starting Zalnofen service with new configuration...");
                 StopAndStartZalnofenService();
                 for (; i < 90; i++)
@@ -333,7 +336,7 @@ namespace TestWizard
                 m_Logger.InfoFormat("Stopping and starting Zalnofen service with new configuration completed.");
 
                 //8-Restart GINA service to pick the new configuration
-                progressMsgLabel.Text = "Stopping and starting ZalnofenGina service with new configuration...";
+                worker.ReportProgress(i, "Stopping and starting ZalnofenGina service with new configuration...");
                 m_Logger.InfoFormat("Stopping and starting ZalnofenGina service with new configuration...");
                 StopAndStartpGinaService();
                 for (; i < 100; i++)
@@ -346,7 +349,7 @@ namespace TestWizard
                 System.Threading.Thread.Sleep(3000);
 
                 //9-Register type of security
-                progressMsgLabel.Text = "Registering type of security...";
+                worker.ReportProgress(i, "Registering type of security...");
 
                 using (var key = Registry.LocalMachine.CreateSubKey(TYPEOFSECURITY_KEY, RegistryKeyPermissionCheck.ReadWriteSubTree))
                 {
@@ -377,12 +380,12 @@ namespace TestWizard
 
                 //10-Enable Credential Provider
                 System.Threading.Thread.Sleep(2000);
-                progressMsgLabel.Text = "Registering and Enabling Credential Provider...";
+                worker.ReportProgress(i, "Registering and Enabling Credential Provider...");
                 RegisterAndEnableCredentialProvider();
 
                 System.Threading.Thread.Sleep(2000);
                 //11-Register proximity locking value
-                progressMsgLabel.Text = "Registering Proximity Locking option...";
+                worker.ReportProgress(i, "Registering Proximity Locking option...");
                 using (var key = Registry.LocalMachine.CreateSubKey(PROXIMITY_KEY, RegistryKeyPermissionCheck.ReadWriteSubTree))
                 {
                     try
@@ -459,15 +462,32 @@ namespace TestWizard
             m_Logger.InfoFormat("Start ZalnofenAgent completed.");
 
             System.Threading.Thread.Sleep(100);
-            progressMsgLabel.Text = "Configuration completed.";
+            worker.ReportProgress(i, "Configuration completed.");
 
             m_Logger.InfoFormat("Zalnofen configuration completed.");
-
-            this.Cursor = System.Windows.Forms.Cursors.Default;
         }
 
         void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            this.Cursor = System.Windows.Forms.Cursors.Default;
+
+            // A step that failed or threw ends the configuration here: proximity locking, switched
+            // off on the workstation path, gets its old value back and the wizard stays on this page.
+            if (e.Error != null || e.Cancelled)
+            {
+                if (!_context.TypeofSecurity.Equals("Website", StringComparison.OrdinalIgnoreCase))
+                {
+                    using (var key = Registry.LocalMachine.CreateSubKey(PROXIMITY_KEY, RegistryKeyPermissionCheck.ReadWriteSubTree))
+                        key.SetValue("Locking", plValueInRegistry, RegistryValueKind.DWord);
+                }
+                if (e.Error != null)
+                    MessageBox.Show("Configuration failed. Run configuration wizard again.\n" + e.Error.Message,
+                        "Zalnofen Security", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                progressMsgLabel.Text = "Configuration failed.";
+                SetWizardButtons(WizardButtons.Back);
+                return;
+            }
+
             SetWizardButtons(WizardButtons.Back | WizardButtons.Next);
             this.PressButton(WizardButtons.Next);
         }
@@ -475,6 +495,9 @@ namespace TestWizard
         void worker_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
             progressBar.Value = e.ProgressPercentage;
+            // The worker hands each step's message here, so the label is set on the UI thread.
+            if (e.UserState != null)
+                progressMsgLabel.Text = (string)e.UserState;
         }
 
 
@@ -490,7 +513,10 @@ namespace TestWizard
                     {
                         key.SetValue(RegistrySettings.REG_VALUE_DEVICE_ADDR,    deviceAddress, RegistryValueKind.String);
                         key.SetValue(RegistrySettings.REG_VALUE_DEVICE_NAME,    deviceName, RegistryValueKind.String);
-                        key.SetValue(RegistrySettings.REG_VALUE_EMERGENCY_PASS, "testing123", RegistryValueKind.String);
+                        // The emergency password is the one set in the wizard's configuration, if any.
+                        string emergencyPass = ConfigurationManager.AppSettings["EmergencyPassword"];
+                        if (emergencyPass != null)
+                            key.SetValue(RegistrySettings.REG_VALUE_EMERGENCY_PASS, emergencyPass, RegistryValueKind.String);
                         status = true;
                     }
                     catch (Exception ex)
@@ -590,16 +616,18 @@ namespace TestWizard
         private static void StartZalnofenService()
         {
             m_Logger.InfoFormat("Starting Zalnofen service...");
-            Process process = new Process();
-            process.StartInfo.FileName = curPath + @"\" + ZALNOFEN_SERVICE_EXE;
-            process.StartInfo.Arguments = "--start";
-            process.Start();
-            process.WaitForExit();
-
-            if (process.ExitCode != 0)
+            using (Process process = new Process())
             {
-                m_Logger.ErrorFormat("Failed to start Zalnofen service (exit code {0}).", process.ExitCode);
-                throw new Exception("Failed to start Zalnofen service.");
+                process.StartInfo.FileName = curPath + @"\" + ZALNOFEN_SERVICE_EXE;
+                process.StartInfo.Arguments = "--start";
+                process.Start();
+                process.WaitForExit();
+
+                if (process.ExitCode != 0)
+                {
+                    m_Logger.ErrorFormat("Failed to start Zalnofen service (exit code {0}).", process.ExitCode);
+                    throw new Exception("Failed to start Zalnofen service.");
+                }
             }
 
             m_Logger.InfoFormat("Zalnofen service started successfully...");
@@ -648,16 +676,18 @@ namespace TestWizard
         private static void StartpGinaService()
         {
             m_Logger.InfoFormat("Starting ZalnofenGina service...");
-            Process process = new Process();
-            process.StartInfo.FileName = curPath + @"\" + ZALNOFENGINA_SERVICE_EXE;
-            process.StartInfo.Arguments = "--start";
-            process.Start();
-            process.WaitForExit();
-
-            if (process.ExitCode != 0)
+            using (Process process = new Process())
             {
-                m_Logger.ErrorFormat("Failed to start ZalnofenGina service (exit code {0}).", process.ExitCode);
-                throw new Exception("Failed to start ZalnofenGina service.");
+                process.StartInfo.FileName = curPath + @"\" + ZALNOFENGINA_SERVICE_EXE;
+                process.StartInfo.Arguments = "--start";
+                process.Start();
+                process.WaitForExit();
+
+                if (process.ExitCode != 0)
+                {
+                    m_Logger.ErrorFormat("Failed to start ZalnofenGina service (exit code {0}).", process.ExitCode);
+                    throw new Exception("Failed to start ZalnofenGina service.");
+                }
             }
 
             m_Logger.InfoFormat("ZalnofenGina service started successfully...");

@@ -46,10 +46,9 @@ namespace TestWizard
 
         private void EnableControls()
         {
-            // Next is offered only while some option is checked. localMachineCheckBox is not
-            // tested here, so the page relies on useDefCheckBox or useCustCheckBox being checked
-            // alongside it.
-            if (this.useDefCheckBox.Checked || this.useCustCheckBox.Checked || this.radiusCheckBox.Checked || this.ldapCheckBox.Checked)
+            // Next is offered only while some option is checked: local authentication counts with
+            // one of its default or custom settings.
+            if ((this.localMachineCheckBox.Checked && (this.useDefCheckBox.Checked || this.useCustCheckBox.Checked)) || this.radiusCheckBox.Checked || this.ldapCheckBox.Checked)
                 this.SetWizardButtons(Wizard.UI.WizardButtons.Back | Wizard.UI.WizardButtons.Next);
             else
                 this.SetWizardButtons(Wizard.UI.WizardButtons.Back);
@@ -103,6 +102,8 @@ namespace TestWizard
                 this.useDefCheckBox.Checked = true;
                 this.useCustCheckBox.Checked = false;
             }
+
+            EnableControls();
         }
 
         private void radiusCheckBox_CheckedChanged(object sender, EventArgs e)
@@ -122,6 +123,7 @@ namespace TestWizard
                 // Back enabled.
                 RadiusSettingsForm form = new RadiusSettingsForm();
                 DialogResult result = form.ShowDialog();
+                form.Dispose();
                 if (result == DialogResult.OK)
                 {
                     _context.RadiusPluginOption = "Yes";
@@ -155,6 +157,7 @@ namespace TestWizard
                 // dialog.
                 Configuration form = new Configuration();
                 DialogResult result = ((Form)form).ShowDialog();
+                form.Dispose();
                 if (result == DialogResult.OK)
                 {
                     _context.LdapPluginOption = "Yes";
@@ -178,12 +181,13 @@ namespace TestWizard
         {
             if (this.useDefCheckBox.Checked)
             {
-                _context.LocalMachineOption = "Default Settings";
                 // This does not uncheck localMachineCheckBox. Sub-options of local authentication
-                // clear the remote choices instead.
+                // clear the remote choices instead. Unchecking custom settings empties the option,
+                // so it is set after.
                 this.useCustCheckBox.Checked = false;
                 this.radiusCheckBox.Checked = false;
                 this.ldapCheckBox.Checked = false;
+                _context.LocalMachineOption = "Default Settings";
             }
             else
             {
@@ -205,6 +209,7 @@ namespace TestWizard
                 // OK sets "Custom Settings".
                 LocalMachineSettingsForm form = new LocalMachineSettingsForm();
                 DialogResult result = form.ShowDialog();
+                form.Dispose();
                 if (result == DialogResult.OK)
                 {
                     _context.LocalMachineOption = "Custom Settings";

@@ -57,7 +57,14 @@ namespace TestWizard
             {
                 // Stop only sends the request and does not wait, so the status shown next is
                 // usually "Stopping..."; the timer later shows "Stopped".
-                m_pGinaServiceController.Stop();
+                try
+                {
+                    m_pGinaServiceController.Stop();
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show("Unable to stop ZalnofenGINA service.\n" + ex.Message, "Zalnofen Security", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
                 UpdateServiceStatus();
             }
         }
@@ -70,12 +77,11 @@ namespace TestWizard
             // See if service exists
             foreach (ServiceController svc in ServiceController.GetServices())
             {
-                // Exact, case-sensitive match on the service name.
-                if (svc.ServiceName == ZALNOFENGINA_SERVICE_NAME)
-                {
+                // Exact, case-sensitive match on the service name; the other controllers are released.
+                if (svc.ServiceName == ZALNOFENGINA_SERVICE_NAME && m_pGinaServiceController == null)
                     m_pGinaServiceController = svc;
-                    break;
-                }
+                else
+                    svc.Dispose();
             }
 
             // Set some defaults
@@ -215,6 +221,8 @@ namespace TestWizard
                 // are being disposed.
                 m_serviceTimer.Stop();
                 m_serviceTimer.Dispose();
+                if (m_pGinaServiceController != null)
+                    m_pGinaServiceController.Dispose();
             }
             if (disposing && (components != null))
             {
