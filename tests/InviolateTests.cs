@@ -82,6 +82,28 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void TheTrayMenuOpensInviolateAgainOnceTheVaultIsClosed()
+        {
+            Login("jane", "master secret");
+            ContextMenuStrip menu = null;
+            Helpers.DismissingDialogs(() => menu = new ContextMenus().Create());
+            ToolStripMenuItem[] items = menu.Items.OfType<ToolStripMenuItem>().Where(i => i.Text.Contains("Inviolate")).ToArray();
+            Assert.Equal(new[] { true, false }, items.Select(i => i.Enabled));
+            Assert.Equal(2, Helpers.DismissingDialogs(items[0].PerformClick, dialog =>
+            {
+                if (dialog is LoginForm)
+                {
+                    Helpers.Find<TextBox>(dialog, "userNameTextBox").Text = "jane";
+                    Helpers.Find<TextBox>(dialog, "passwordTextBox").Text = "master secret";
+                    Helpers.Click(dialog, "loginButton");
+                }
+                else
+                    dialog.Close();
+            }));
+            Assert.Equal(new[] { true, true }, items.Select(i => i.Enabled));
+        }
+
+        [Fact]
         public void RecordsAreAddedEditedAndReadBackInANewVault()
         {
             LoginForm login = Login("jane", "master secret");

@@ -57,8 +57,8 @@ namespace ZalnofenAgent
         static string assemblyPath;
         
         /// <summary>
-        /// These two items act as a toggle pair. Only one is enabled at a time, depending on
-        /// whether an Inviolate session is open.
+        /// Inviolate is disabled while its session is open. Deletion is enabled once a session has
+        /// closed, until the account is deleted.
         /// </summary>
         static ToolStripMenuItem inviolateItem;
         static ToolStripMenuItem deleteInviolateAccount;
@@ -484,11 +484,12 @@ namespace ZalnofenAgent
                 // A cancelled login leaves both Inviolate items unchanged.
                 if (lf.ShowDialog() == DialogResult.OK)
                 {
-                    // Inviolate is disabled before the modal main form opens, and deletion is
-                    // enabled only after that form closes.
+                    // Inviolate is disabled while the modal main form is open; once that form
+                    // closes, Inviolate opens again and deletion is enabled.
                     inviolateItem.Enabled = false;
                     mf = new MainForm(lf.Username, lf.SecretKeyData, lf.TimeAccountCreated);
                     mf.ShowDialog();
+                    inviolateItem.Enabled = true;
                     deleteInviolateAccount.Enabled = true;
                 }
                 else
@@ -800,6 +801,8 @@ namespace ZalnofenAgent
                     try
                     {
                         var tempmutexLocal = Mutex.OpenExisting(Program.localMutex);
+                        // The handle is closed at once, so it doesn't keep the mutex alive itself.
+                        tempmutexLocal.Close();
                         System.Threading.Thread.Sleep(500);
                     }
                     catch
@@ -819,6 +822,7 @@ namespace ZalnofenAgent
                         try
                         {
                             var tempmutexGlobal = Mutex.OpenExisting(Program.globalMutex);
+                            tempmutexGlobal.Close();
                             System.Threading.Thread.Sleep(500);
                         }
                         catch

@@ -124,7 +124,7 @@ namespace ZalnofenAgent.inviolate {
 		}
 
 		private void ClearRadios() {
-			for (int i = 0; i < lvRadios.Items.Count - 1; i++) {
+			for (int i = 0; i < lvRadios.Items.Count; i++) {
 				lvRadios.Items[i].Tag = null;
 			}
 			lvRadios.Items.Clear();
