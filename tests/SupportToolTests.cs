@@ -268,26 +268,29 @@ namespace Security.Tests
             }
 
             string file = Write("props.Zalnofen", @"<Suite name='S'>
-  <Properties><Property name='base' value='${Zalnofen.this.folder}/logs' /><Property name='empty' value='' /></Properties>
+  <Properties><Property name='base' value='${Zalnofen.this.folder}/logs' /><Property name='empty' value='' />
+    <RegistryProperty name='noValue' key='HKEY_LOCAL_MACHINE\SOFTWARE\Zalnofen' /></Properties>
   <Schedule><Step name='Welcome'><Option name='Caption' value='${base}' /></Step></Schedule>
 </Suite>");
             Suite loaded = Load(file);
             Assert.Equal(dir + "/logs", loaded.Steps[0].Options.Caption());
             Assert.Equal(file, loaded.GetPropertyValue("Zalnofen.this.file"));
             Assert.Null(loaded.GetPropertyValue("empty"));
+            Assert.Null(loaded.GetPropertyValue("noValue"));
         }
 
         [Fact]
-        public void ADuplicateApplicationReplacesTheFirstAndEndsTheList()
+        public void ADuplicateApplicationReplacesTheFirst()
         {
             string file = Write("dup.Zalnofen", @"<Suite name='S'>
   <Application name='A' caption='First'><Report><Group name='G'><Page name='P' /></Group></Report></Application>
   <Application name='A' caption='Second'><Report><Group name='G'><Page name='P' /></Group></Report></Application>
-  <Application name='B' caption='Never read' />
+  <Application name='B' caption='Last' />
 </Suite>");
-            Suite suite = Load(file);
-            Assert.Equal(new[] { "Second" }, suite.Applications.Select(a => a.Caption));
-            Assert.Empty(suite.Applications[0].Groups);
+            Suite suite = Load(file, "B");
+            Assert.Equal(new[] { "Second", "Last" }, suite.Applications.Select(a => a.Caption));
+            Assert.Single(suite.Applications[0].Groups);
+            Assert.Equal("Last", suite.SelectedApplication.Caption);
         }
 
         [Fact]

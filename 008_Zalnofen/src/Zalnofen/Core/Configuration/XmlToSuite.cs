@@ -204,7 +204,7 @@ namespace Zalnofen.Core.Configuration
                 }
                 else if (handlerType.Equals(RegPropertyTag))
                 {
-                    if (node.Attributes[KeyAttr] != null)
+                    if ((node.Attributes[KeyAttr] != null) && (node.Attributes[ValueAttr] != null))
                         handler = new RegPropertyHandler(owner, node.Attributes[KeyAttr].Value, node.Attributes[ValueAttr].Value);
                 }
                 else if (handlerType.Equals(CustomPropertyTag))
@@ -243,14 +243,14 @@ namespace Zalnofen.Core.Configuration
             {
                 var app = CreateReportableObjectFromXml<ReportableObject>(appNode, suite, null);
                 if (app == null) continue;
-                // On a duplicate name the earlier entry is replaced by the new one without its
-                // report groups, and processing of all remaining applications ends.
+                // On a duplicate name the earlier entry is dropped and the new one, with its report
+                // groups, is added at the end.
                 for (var i = 0; i < suite.Applications.Count; i++)
                     if (suite.Applications[i].Name.Equals(app.Name))
                     {
-                        suite.Applications[i] = app;
+                        suite.Applications.RemoveAt(i);
                         ErrorHandler.Warning(Locale.Strings.WDuplicatedAppName, app.Name);
-                        return;
+                        break;
                     }
                 ProcessReportNode(app, appNode);
                 suite.Applications.Add(app);

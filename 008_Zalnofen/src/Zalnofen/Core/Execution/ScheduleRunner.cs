@@ -99,9 +99,8 @@ namespace Zalnofen.Core.Execution
 
         private static string GetReportFolder()
         {
-            // Month and day are not zero-padded, so the 5th of December gives "Report2024125", the
-            // same as the 25th of January.
-            var reportFolder = string.Format("{0}\\Report{1}{2}{3}", Branding.AppName, DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
+            // Month and day are zero-padded, so the 5th of December gives "Report20241205".
+            var reportFolder = string.Format("{0}\\Report{1}{2:D2}{3:D2}", Branding.AppName, DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
             var cFolder = Services.FileSystem.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), reportFolder);
             // Probing starts at _01; if it exists the loop retries _01 once more before moving to
             // _02, since i starts at 1.

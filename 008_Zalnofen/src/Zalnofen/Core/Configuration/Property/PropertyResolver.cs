@@ -57,6 +57,11 @@ namespace Zalnofen.Core.Configuration.Property
                             // Each reference starts a fresh key buffer.
                             sbPropertyKey = new StringBuilder(value.Length);
                         }
+                        else if (c.Equals('$'))
+                        {
+                            // The first '$' is text; this one may still start a reference.
+                            sbValue.Append('$');
+                        }
                         else
                         {
                             mode = ResolvingMode.Normal;

@@ -22,9 +22,9 @@ namespace Zalnofen.Core.Configuration.Property
             string value = string.Empty;
             try
             {
-                // A missing value yields the empty default; a non-string value makes the cast
-                // throw, which is reported as a warning.
-                value = (string)Registry.GetValue(_key, _value, string.Empty);
+                // A missing value or key yields the empty default; a non-string value makes the
+                // cast throw, which is reported as a warning.
+                value = (string)Registry.GetValue(_key, _value, string.Empty) ?? string.Empty;
             }
             catch (System.Exception e)
             {

@@ -25,6 +25,8 @@ namespace Zalnofen.Core.Configuration.Report {
             List<string> files = new List<string>();
             if (_path.Contains("*")) {
                 string directory = Services.FileSystem.Path.GetDirectoryName(_path);
+                // A mask with no folder part is searched in the current folder.
+                if (directory == string.Empty) directory = ".";
                 string pattern = Services.FileSystem.Path.GetFileName(_path);
                 try {
                     string[] pathFiles = Services.FileSystem.Directory.GetFiles(directory, pattern);

@@ -56,6 +56,7 @@ namespace Zalnofen.Core.Configuration.Report {
                 }
                 if (processInfo != null) 
                     table.AddRow(processInfo);
+                process.Dispose();
             }
 
             return new List<IReportElement> {table};
