@@ -108,9 +108,20 @@ namespace Security.Tests
             Set(contacts, "_emailTextBox", "jane@");
             Assert.Same(contacts, Next(out refusals));
             Assert.Equal(1, refusals);
-            Set(contacts, "_emailTextBox", "jane@example.com");
+            Set(contacts, "_emailTextBox", "jane@example.info");
             Assert.IsType<CollectView>(Next());
             WaitForCollect();
+        }
+
+        [Fact]
+        public void AReportThatCannotBeWrittenIsShownAsAnError()
+        {
+            Control contacts = ToContacts();
+            Set(contacts, "_emailTextBox", "jane@example.com");
+            Directory.Delete(suite.WorkingFolder, true);
+            Assert.IsType<CollectView>(Next());
+            WaitForCollect();
+            Assert.Single(messages);
         }
 
         [Fact]

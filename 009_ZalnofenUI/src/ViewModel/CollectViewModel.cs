@@ -74,8 +74,11 @@ namespace Zalnofen.UI.ViewModel
         /// </summary>
         private static void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // Unlocks the view whether the run finished, failed or was cancelled.
+            // Unlocks the view whether the run finished, failed or was cancelled; a failure is
+            // shown to the user.
             Core.Services.ViewManager.UnlockView();
+            if (e.Error != null)
+                Core.Services.Communications.Error(e.Error.Message);
         }
 
         public void Start()

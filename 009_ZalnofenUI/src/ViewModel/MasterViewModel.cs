@@ -179,7 +179,7 @@ namespace Zalnofen.UI.ViewModel
 
         private bool IsValidEmailAddress(string emailAddress)
         {
-            const string expression = @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$";
+            const string expression = @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$";
             var valid = false;
 
             if (!string.IsNullOrEmpty(emailAddress))

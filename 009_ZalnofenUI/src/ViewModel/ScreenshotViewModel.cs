@@ -33,8 +33,8 @@ namespace Zalnofen.UI.ViewModel
             {
                 var rect = screen.Bounds;
                 bitmap = new Bitmap(rect.Width, screen.Bounds.Height, PixelFormat.Format32bppArgb);
-                var graphics = Graphics.FromImage(bitmap);
-                graphics.CopyFromScreen(screen.Bounds.X, screen.Bounds.Y, 0, 0, screen.Bounds.Size, CopyPixelOperation.SourceCopy);
+                using (var graphics = Graphics.FromImage(bitmap))
+                    graphics.CopyFromScreen(screen.Bounds.X, screen.Bounds.Y, 0, 0, screen.Bounds.Size, CopyPixelOperation.SourceCopy);
                 imgPath = Core.Services.FileSystem.Path.Combine(_suite.ImagesFolder, "Screenshot.png");
                 using (var stream = File.Create(imgPath)) bitmap.Save(stream, ImageFormat.Png);
 
