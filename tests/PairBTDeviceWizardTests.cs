@@ -46,6 +46,7 @@ namespace Security.Tests
             string wizard = Path.Combine(windir, "System32", "en-US", "devicepairingwizard.exe");
             File.WriteAllText(wizard, "");
             Assert.Equal(wizard, FileSearch(windir));
+            Assert.True(Helpers.SearchPastAnUnreadableFolder(windir, Assembly.LoadFrom(Helpers.Output("PairBTDeviceWizard.exe")).GetType("PairBTDeviceWizard.Program")));
         }
     }
 }

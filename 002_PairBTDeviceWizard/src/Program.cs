@@ -67,12 +67,20 @@ namespace PairBTDeviceWizard
                 // itself is never found.
                 foreach (string d in Directory.GetDirectories(sDir))
                 {
-                    foreach (string f in Directory.GetFiles(d, "*.exe"))
+                    // A folder whose files can't be listed is passed over, not the rest of sDir.
+                    try
                     {
-                        if (f.EndsWith("DevicePairingWizard.exe", StringComparison.CurrentCultureIgnoreCase))
+                        foreach (string f in Directory.GetFiles(d, "*.exe"))
                         {
-                            return f;
+                            if (f.EndsWith("DevicePairingWizard.exe", StringComparison.CurrentCultureIgnoreCase))
+                            {
+                                return f;
+                            }
                         }
+                    }
+                    catch (System.Exception excpt)
+                    {
+                        Console.WriteLine(excpt.Message);
                     }
                     string found = FileSearch(d);
                     if (!found.Equals("FileNotFound"))
