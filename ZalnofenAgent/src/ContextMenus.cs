@@ -67,7 +67,7 @@ namespace ZalnofenAgent
         /// Holds the Inviolate main form so that deleting the account can close it. It stays null
         /// until a login succeeds.
         /// </summary>
-        private ZalnofenAgent.inviolate.MainForm mf;
+        private MainForm mf;
 
         /// <summary>
         /// Must run before any click handler, because it sets assemblyPath, which every launcher
@@ -245,7 +245,7 @@ namespace ZalnofenAgent
 
             ToolStripMenuItem deleteOTPProfilesItem = new ToolStripMenuItem();
             deleteOTPProfilesItem.Text = "Delete Profile(s)";
-            deleteOTPProfilesItem.Click += DeletOTPProfiles_Click;
+            deleteOTPProfilesItem.Click += DeleteOTPProfiles_Click;
             deleteOTPProfilesItem.Image = Properties.Resources.run;
             otpItem.DropDownItems.Add(deleteOTPProfilesItem);
 
@@ -423,9 +423,9 @@ namespace ZalnofenAgent
                 // message.
                 proc.WaitForExit();
             }
-            catch (Exception e2)
+            catch (Exception e1)
             {
-                MessageBox.Show("Either operation was cancelled or unable to start proximity locker configuration applet.\n" + e2.Message, "Zalnofen Security", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show("Either operation was cancelled or unable to start proximity locker configuration applet.\n" + e1.Message, "Zalnofen Security", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                
             }
 
@@ -610,12 +610,9 @@ namespace ZalnofenAgent
             }
         }
 
-        private void DeletOTPProfiles_Click(object sender, EventArgs e)
+        private void DeleteOTPProfiles_Click(object sender, EventArgs e)
         {
-            // The variable name reads inverted. The code continues only when this call returns
-            // true and otherwise shows SQLiteHandler.LastError.
-            bool isDatabaseSchemaNeedsUpdating = SQLiteHandler.verifyDatabaseSchema();
-            if (!isDatabaseSchemaNeedsUpdating)
+            if (!SQLiteHandler.verifyDatabaseSchema())
             {
                 MessageBox.Show(SQLiteHandler.LastError, "Zalnofen", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
@@ -637,9 +634,9 @@ namespace ZalnofenAgent
 
             try
             {                
-                FormDeleteProfiles form2 = new FormDeleteProfiles(profileNames);
+                FormDeleteProfiles deleteProfilesForm = new FormDeleteProfiles(profileNames);
                 // Shown modelessly, so the menu stays usable while profiles are being deleted.
-                form2.Show();
+                deleteProfilesForm.Show();
             }
             catch (Exception e1)
             {
@@ -747,7 +744,7 @@ namespace ZalnofenAgent
         }
 
         /// <summary>
-        /// Not called anywhere in the code shown.
+        /// Not called anywhere.
         /// </summary>
         static bool IsAdministrator()
         {
@@ -792,44 +789,42 @@ namespace ZalnofenAgent
                     Program.mutexGlobal = null;
                 }
                 bool mutexExistsLocal = true;
-                int count1 = 1;
+                int attempt = 1;
                 // Polls at most 30 times with a 500 ms sleep in between, which is roughly 15
                 // seconds. OpenExisting throws once no process holds the named mutex, and that
                 // ends the loop.
-                while (mutexExistsLocal && count1 <= 30)
+                while (mutexExistsLocal && attempt <= 30)
                 {
                     try
                     {
-                        var tempmutexLocal = Mutex.OpenExisting(Program.localMutex);
                         // The handle is closed at once, so it doesn't keep the mutex alive itself.
-                        tempmutexLocal.Close();
+                        Mutex.OpenExisting(Program.localMutexName).Close();
                         System.Threading.Thread.Sleep(500);
                     }
                     catch
                     {
                         mutexExistsLocal = false;
                     }
-                    count1++;
+                    attempt++;
                 }                
                 bool mutexExistsGlobal = true;
                 // The global mutex is checked only after the local one is gone. If either wait
                 // times out, no elevated copy is started.
                 if (mutexExistsLocal == false)
                 {
-                    count1 = 1;
-                    while (mutexExistsGlobal && count1 <= 30)
+                    attempt = 1;
+                    while (mutexExistsGlobal && attempt <= 30)
                     {
                         try
                         {
-                            var tempmutexGlobal = Mutex.OpenExisting(Program.globalMutex);
-                            tempmutexGlobal.Close();
+                            Mutex.OpenExisting(Program.globalMutexName).Close();
                             System.Threading.Thread.Sleep(500);
                         }
                         catch
                         {
                             mutexExistsGlobal = false;
                         }
-                        count1++;
+                        attempt++;
                     }
                 }
                 if (mutexExistsLocal == false && mutexExistsGlobal == false)

@@ -7,8 +7,8 @@ namespace ZalnofenAgent
 {
     static class Program
     {
-        public static readonly string localMutex = "6B1E2A0C-8F3D-4C55-9A71-3E0D2B7F4C19";
-        public static readonly string globalMutex = "Global\\" + localMutex;
+        public static readonly string localMutexName = "6B1E2A0C-8F3D-4C55-9A71-3E0D2B7F4C19";
+        public static readonly string globalMutexName = "Global\\" + localMutexName;
 
         /// <summary>
         /// Held for the whole run, so that a second copy of the agent cannot start; UACSelfElevation
@@ -33,13 +33,13 @@ namespace ZalnofenAgent
             bool createdLocal;
             bool createdGlobal;
 
-            mutexLocal = new Mutex(true, localMutex, out createdLocal);
+            mutexLocal = new Mutex(true, localMutexName, out createdLocal);
             if (!createdLocal)
             {
                 EventLog.WriteEntry("Zalnofen Agent", "Zalnofen Agent instance is already running. Another instance cannot start.", EventLogEntryType.Information);
                 Environment.Exit(0);
             }
-            mutexGlobal = new Mutex(true, globalMutex, out createdGlobal);
+            mutexGlobal = new Mutex(true, globalMutexName, out createdGlobal);
             if (!createdGlobal)
             {
                 EventLog.WriteEntry("Zalnofen Agent", "Zalnofen Agent instance is already running. Another instance cannot start.", EventLogEntryType.Information);

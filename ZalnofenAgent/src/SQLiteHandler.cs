@@ -48,8 +48,7 @@ namespace ZalnofenAgent
 				try
 				{
 					String folder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
-					String filename = Path.Combine(folder, "Zalnofen", "Zalnofen.sqlite.tmp");
-					filePath = filename;
+					filePath = Path.Combine(folder, "Zalnofen", "Zalnofen.sqlite.tmp");
 
 				}
 				catch (Exception e)
@@ -83,21 +82,21 @@ namespace ZalnofenAgent
 		{
 			get
 			{
-				bool determine = false;
+				bool exists = false;
 				lastError = "";
 				if (!string.IsNullOrEmpty(DataBaseFile))
                 {
                     try
                     {
-                        determine = File.Exists(DataBaseFile);
+                        exists = File.Exists(DataBaseFile);
                     }
                     catch (Exception e)
                     {
-                        determine = false;
+                        exists = false;
                         lastError = e.Message;
                     }
                 }
-				return determine;
+				return exists;
 			}
 		}
 		/// <summary>
@@ -106,7 +105,7 @@ namespace ZalnofenAgent
 		/// <returns>True if the database file is created.</returns>
 		internal static bool createNewDatabase()
 		{
-			bool flag = false;
+			bool created = false;
 			lastError = "";
 			if (!string.IsNullOrEmpty(DataBaseFile))
 			{
@@ -114,15 +113,15 @@ namespace ZalnofenAgent
 				{
 					Directory.CreateDirectory(Path.GetDirectoryName(DataBaseFile));
 					SQLiteConnection.CreateFile(DataBaseFile);
-					flag = true;
+					created = true;
 				}
 				catch (Exception e)
 				{
-					flag = false;
+					created = false;
 					lastError = e.Message;
 				}
 			}
-			return flag;
+			return created;
 		}
 		/// <summary>
 		/// Creates the database file with its tables, verifies its schema and shows the outcome to the user.
@@ -140,27 +139,24 @@ namespace ZalnofenAgent
 				return;
 			}
 
-			bool flag = SQLiteHandler.createNewDatabase();
-			if (!flag)
+			if (!SQLiteHandler.createNewDatabase())
 			{
 				MessageBox.Show("Database could not be created.\nERROR:" + SQLiteHandler.LastError, "Zalnofen SQLite", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
 			}
 
-			bool flag2 = SQLiteHandler.createTables(new string[]{
+			if (!SQLiteHandler.createTables(new string[]{
 				"CREATE TABLE OTPProfiles (otp_profile_id INTEGER PRIMARY KEY AUTOINCREMENT, user_name TEXT NOT NULL UNIQUE)",
 				"CREATE TABLE OTPDevices (device_id INTEGER PRIMARY KEY AUTOINCREMENT, otp_profile_id REFERENCES OTPProfiles(otp_profile_id), device_name TEXT NOT NULL, b32key TEXT NOT NULL, counter TEXT NOT NULL, type TEXT NOT NULL, UNIQUE (otp_profile_id, device_name))",
 				"CREATE TABLE InviolateProfiles (inviolate_profile_id INTEGER PRIMARY KEY AUTOINCREMENT, user_name TEXT NOT NULL UNIQUE, credential_uid TEXT NOT NULL, ms_time TEXT NOT NULL)",
 				"CREATE TABLE InviolateRecords (record_id INTEGER PRIMARY KEY AUTOINCREMENT, inviolate_profile_id REFERENCES InviolateProfiles(inviolate_profile_id), pwd_group TEXT NOT NULL, record_name TEXT NOT NULL, data_three TEXT NOT NULL, data_one TEXT NOT NULL, data_two TEXT NOT NULL, description TEXT NOT NULL, salt_one TEXT NOT NULL, salt_two TEXT NOT NULL, url TEXT NOT NULL, record_user_name TEXT NOT NULL, UNIQUE (inviolate_profile_id, pwd_group, record_name))",
-			});
-			if (!flag2)
+			}))
 			{
 				MessageBox.Show("Database with Tables could not be created.\nERROR:" + SQLiteHandler.LastError, "Zalnofen SQLite", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
 			}
 
-			bool flag3 = SQLiteHandler.verifyDatabaseSchema();
-			if (flag3)
+			if (SQLiteHandler.verifyDatabaseSchema())
 			{
 				MessageBox.Show("Database with Tables created and verified successfully.", "Zalnofen SQLite", MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return;
@@ -174,13 +170,14 @@ namespace ZalnofenAgent
 		/// <returns>True if the corresponding tables as specified in arguments have been created.</returns>
 		internal static bool createTables(string[] sqlQuery)
 		{
-			bool determine = false;
-			lastError = "";for (int loop = 0; loop < sqlQuery.Length; loop++)
+			bool created = false;
+			lastError = "";
+			for (int loop = 0; loop < sqlQuery.Length; loop++)
 			{
 				if (string.IsNullOrWhiteSpace(sqlQuery[loop]))
 				{
 					lastError = "Illegal query given to create table in Zalnofen database file.\n" + "Query:\n" + sqlQuery[loop];
-					return determine;
+					return created;
 				}
 			}
 
@@ -202,12 +199,12 @@ namespace ZalnofenAgent
                             }
                         }
                         scope.Complete();
-                        determine = true;
+                        created = true;
                     }
                 }
                 catch (Exception e)
                 {
-                    determine = false;
+                    created = false;
                     lastError = e.Message;
                 }
             }
@@ -215,7 +212,7 @@ namespace ZalnofenAgent
             {
 				lastError = "Could not find Zalnofen database file.";
 			}
-            return determine;
+            return created;
 		}
 		/// <summary>
 		/// Gets the list of table names in the connected database.
@@ -225,7 +222,8 @@ namespace ZalnofenAgent
 		{
 			string[] tableNames = null;
 			lastError = "";
-			System.Collections.Generic.List<string> tempList = new List<string>();if (DataBaseExists)
+			System.Collections.Generic.List<string> tempList = new List<string>();
+			if (DataBaseExists)
 			{
 				try
 				{
@@ -321,41 +319,40 @@ namespace ZalnofenAgent
 					Array.Sort(tableNames);
 					string[] checkTableNames = getTableNames();
 					Array.Sort(checkTableNames);
-					bool alright = tableNames.SequenceEqual(checkTableNames);
-					if (alright)
+					if (tableNames.SequenceEqual(checkTableNames))
 					{
 						//Check dbase all table column names.
-						string[] columnNames_1 = { "otp_profile_id", "user_name" };
-						string[] columnNames_2 = { "device_id", "otp_profile_id", "device_name", "b32key", "counter", "type" };
-						string[] columnNames_3 = { "inviolate_profile_id", "user_name", "credential_uid", "ms_time" };
-						string[] columnNames_4 = { "record_id", "inviolate_profile_id", "pwd_group", "record_name", "data_three", "data_one", "data_two", "description", "salt_one", "salt_two", "url", "record_user_name" };
+						string[] otpProfilesColumns = { "otp_profile_id", "user_name" };
+						string[] otpDevicesColumns = { "device_id", "otp_profile_id", "device_name", "b32key", "counter", "type" };
+						string[] inviolateProfilesColumns = { "inviolate_profile_id", "user_name", "credential_uid", "ms_time" };
+						string[] inviolateRecordsColumns = { "record_id", "inviolate_profile_id", "pwd_group", "record_name", "data_three", "data_one", "data_two", "description", "salt_one", "salt_two", "url", "record_user_name" };
 						string[] currentColumnNames = null;
-						bool check1 = false;
+						bool columnsMatch = false;
 						foreach (string tableName in tableNames)
 						{
-							check1 = false;
+							columnsMatch = false;
 							switch (tableName)
 							{
 								case "OTPProfiles":
 									currentColumnNames = getColumnNames(tableName);
-									check1 = currentColumnNames.SequenceEqual(columnNames_1);
+									columnsMatch = currentColumnNames.SequenceEqual(otpProfilesColumns);
 									break;
 								case "OTPDevices":
 									currentColumnNames = getColumnNames(tableName);
-									check1 = currentColumnNames.SequenceEqual(columnNames_2);
+									columnsMatch = currentColumnNames.SequenceEqual(otpDevicesColumns);
 									break;
 								case "InviolateProfiles":
 									currentColumnNames = getColumnNames(tableName);
-									check1 = currentColumnNames.SequenceEqual(columnNames_3);
+									columnsMatch = currentColumnNames.SequenceEqual(inviolateProfilesColumns);
 									break;
 								case "InviolateRecords":
 									currentColumnNames = getColumnNames(tableName);
-									check1 = currentColumnNames.SequenceEqual(columnNames_4);
+									columnsMatch = currentColumnNames.SequenceEqual(inviolateRecordsColumns);
 									break;
 							}
-							if (!check1) break;
+							if (!columnsMatch) break;
 						}
-						if (check1)
+						if (columnsMatch)
 						{
 							check = true;
 						}
@@ -1176,9 +1173,9 @@ namespace ZalnofenAgent
 		/// </summary>
 		/// <param name="existingUserName">The oepration is done under the existing user name entry in the InviolateProfiles and InviolateRecords table.</param>
 		/// <param name="existingGroupName">The oepration is done under the existing group name entry in the InviolateRecords table.</param>
-		/// <param name="existingrRecordName">The operation is done under the record name (entry) in the InviolateRecords table.</param>
+		/// <param name="existingRecordName">The operation is done under the record name (entry) in the InviolateRecords table.</param>
 		/// <returns>True if record entry is deleted successfully in the InviolateRecords table.</returns>
-		internal static bool deleteOneInviolateRecord(string existingUserName, string existingGroupName, string existingrRecordName)
+		internal static bool deleteOneInviolateRecord(string existingUserName, string existingGroupName, string existingRecordName)
 		{
 			lastError = "";
 			if (string.IsNullOrEmpty(existingUserName))
@@ -1191,7 +1188,7 @@ namespace ZalnofenAgent
 				lastError = "Argument for parameter existingGroupName cannot be null or empty in mehtod deleteOneInviolateRecord calling.";
 				return false;
 			}
-			if (string.IsNullOrEmpty(existingrRecordName))
+			if (string.IsNullOrEmpty(existingRecordName))
 			{
 				lastError = "Argument for parameter existingrRecordName cannot be null or empty in mehtod deleteOneInviolateRecord calling.";
 				return false;
@@ -1210,7 +1207,7 @@ namespace ZalnofenAgent
 						using (SQLiteCommand cmd = new SQLiteCommand(query, Conn))
 						{
 							cmd.Parameters.AddWithValue("@existingGroupName", existingGroupName);
-							cmd.Parameters.AddWithValue("@existingRecordName", existingrRecordName);
+							cmd.Parameters.AddWithValue("@existingRecordName", existingRecordName);
 							if (cmd.ExecuteNonQuery() > 0)
 							{
 								check = true;
@@ -1395,8 +1392,7 @@ namespace ZalnofenAgent
 						string query = "SELECT count(device_id) FROM OTPDevices WHERE otp_profile_id=" + id;
 						using (SQLiteCommand cmd = new SQLiteCommand(query, Conn))
 						{
-							Int64 dbcount = Convert.ToInt64(cmd.ExecuteScalar());
-							count = dbcount;
+							count = Convert.ToInt64(cmd.ExecuteScalar());
 						}
 					}
 				}
@@ -1428,8 +1424,7 @@ namespace ZalnofenAgent
 						string query = "SELECT count(record_id) FROM InviolateRecords WHERE inviolate_profile_id=" + id;
 						using (SQLiteCommand cmd = new SQLiteCommand(query, Conn))
 						{
-							Int64 dbcount = Convert.ToInt64(cmd.ExecuteScalar());
-							count = dbcount;
+							count = Convert.ToInt64(cmd.ExecuteScalar());
 						}
 					}
 				}
@@ -1600,11 +1595,9 @@ namespace ZalnofenAgent
 					{
 						using (SQLiteDataReader result = cmd.ExecuteReader())
 						{
-							string output = "";
 							while (result.Read())
 							{
-								output = result["user_name"] + "/" + result["device_name"];
-								temp.Add(output);
+								temp.Add(result["user_name"] + "/" + result["device_name"]);
 							}
 							profiles = temp.ToArray();
 						}
@@ -1686,11 +1679,9 @@ namespace ZalnofenAgent
 					{
 						using (SQLiteDataReader result = cmd.ExecuteReader())
 						{
-							string outputValue = "";
 							while (result.Read())
 							{
-								outputValue = result[columnName].ToString();
-								temp.Add(outputValue);
+								temp.Add(result[columnName].ToString());
 							}
 							output = temp.ToArray();
 						}
@@ -1839,11 +1830,9 @@ namespace ZalnofenAgent
 							cmd.Parameters.AddWithValue("@userName", existingInviolateUsername);
 							using (SQLiteDataReader results = cmd.ExecuteReader())
 							{
-								Int64 reportedRecordId = 0;
 								while (results.Read())
 								{
-									reportedRecordId = Convert.ToInt64(results["record_id"]);
-									temp.Add(reportedRecordId);
+									temp.Add(Convert.ToInt64(results["record_id"]));
 								}
 								output = temp.ToArray();
 							}

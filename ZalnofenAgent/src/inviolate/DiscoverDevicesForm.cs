@@ -181,7 +181,7 @@ namespace ZalnofenAgent.inviolate {
 						ListViewItem Item = lvRadios.Items.Add(Radio.API.ToString());
 						// UpdateRadio writes SubItems[1] to [4], so these four must exist first or
 						// the indexer throws.
-						for (int j = 0; j < (4); j++) {
+						for (int j = 0; j < 4; j++) {
 							Item.SubItems.Add("");
 						}
 						UpdateRadio(Radio, Item);
@@ -205,8 +205,7 @@ namespace ZalnofenAgent.inviolate {
 				return null;
 			}
 
-			wclBluetoothRadio Radio = (wclBluetoothRadio)lvRadios.SelectedItems[0].Tag;
-			return Radio;
+			return (wclBluetoothRadio)lvRadios.SelectedItems[0].Tag;
 		}
 
 		private void wclBluetoothDiscovery_OnDiscoveryStarted(Object sender, wclBluetoothDiscoveryStartedEventArgs e) {
@@ -238,7 +237,6 @@ namespace ZalnofenAgent.inviolate {
 					for (uint i = 0; i < e.Devices.Count; i++) {
 						wclBluetoothDevice Device = e.Devices[i];
 
-						Res = 0;
 						bool Paired = false;
 						// Only paired devices are listed. If the pairing status cannot be read,
 						// the device is skipped with a warning.
@@ -246,7 +244,6 @@ namespace ZalnofenAgent.inviolate {
 						if(Res != wclErrors.WCL_E_SUCCESS) {
 							MessageBox.Show("Error in getting device pairing status", "Zalnofen Configuration", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 						} else if (Paired == true) {
-							Res = 0;
 							string DeviceName = "";
 							Res = Device.GetName(e.Radio, ref DeviceName);
 							if (Res != wclErrors.WCL_E_SUCCESS) {

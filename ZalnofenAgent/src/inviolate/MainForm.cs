@@ -15,7 +15,7 @@ namespace ZalnofenAgent.inviolate
     public partial class MainForm : Form
     {
         // Columns of SQLiteHandler.getInviolateRecords.
-        private const int Group = 1, Name_ = 2, DataThree = 3, DataOne = 4, DataTwo = 5, Description = 6, SaltOne = 7, SaltTwo = 8, Url = 9, RecordUserName = 10;
+        private const int Group = 1, RecordName = 2, DataThree = 3, DataOne = 4, DataTwo = 5, Description = 6, SaltOne = 7, SaltTwo = 8, Url = 9, RecordUserName = 10;
 
         private readonly string m_UserName;
         private readonly byte[] m_SecretKey;
@@ -38,7 +38,7 @@ namespace ZalnofenAgent.inviolate
             recordsListView.Items.Clear();
             foreach (string[] record in m_Records)
             {
-                recordsListView.Items.Add(new ListViewItem(new[] { record[Group], record[Name_], record[RecordUserName].Trim(), record[Url].Trim(), record[Description].Trim() }));
+                recordsListView.Items.Add(new ListViewItem(new[] { record[Group], record[RecordName], record[RecordUserName].Trim(), record[Url].Trim(), record[Description].Trim() }));
             }
         }
 
@@ -118,7 +118,7 @@ namespace ZalnofenAgent.inviolate
         {
             string[] record = SelectedRecord;
             groupTextBox.Text = record == null ? "" : record[Group];
-            nameTextBox.Text = record == null ? "" : record[Name_];
+            nameTextBox.Text = record == null ? "" : record[RecordName];
             recordUserNameTextBox.Text = record == null ? "" : record[RecordUserName].Trim();
             urlTextBox.Text = record == null ? "" : record[Url].Trim();
             descriptionTextBox.Text = record == null ? "" : record[Description].Trim();
@@ -153,7 +153,7 @@ namespace ZalnofenAgent.inviolate
             if (record == null || nameTextBox.Text.Trim().Length == 0)
                 return;
             string[] secret = passwordTextBox.Text.Length == 0 ? new[] { "", "", "", "", "" } : Encrypt(passwordTextBox.Text);
-            if (!SQLiteHandler.updateInviolateRecordEntry(m_UserName, record[Group], record[Name_], secret[0], secret[1], secret[2],
+            if (!SQLiteHandler.updateInviolateRecordEntry(m_UserName, record[Group], record[RecordName], secret[0], secret[1], secret[2],
                 Stored(descriptionTextBox.Text), secret[3], secret[4], Stored(urlTextBox.Text), Stored(recordUserNameTextBox.Text), nameTextBox.Text.Trim()))
             {
                 MessageBox.Show(SQLiteHandler.LastError, "Inviolate", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -167,7 +167,7 @@ namespace ZalnofenAgent.inviolate
             string[] record = SelectedRecord;
             if (record == null)
                 return;
-            if (!SQLiteHandler.deleteOneInviolateRecord(m_UserName, record[Group], record[Name_]))
+            if (!SQLiteHandler.deleteOneInviolateRecord(m_UserName, record[Group], record[RecordName]))
             {
                 MessageBox.Show(SQLiteHandler.LastError, "Inviolate", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
