@@ -140,8 +140,8 @@ namespace TestWizard
                 if (!File.Exists(PairWizard))
                 {
                     // search in Windows folder or its subfolders
-                    string outputDirectory = Environment.GetEnvironmentVariable("windir");
-                    PairWizard = FileSearch(outputDirectory);
+                    string windowsDirectory = Environment.GetEnvironmentVariable("windir");
+                    PairWizard = FileSearch(windowsDirectory);
                     // FileSearch reports failure with this marker string, not null.
                     if (PairWizard.Equals("FileNotFound"))
                     {

@@ -20,8 +20,7 @@ namespace TestWizard
 
         public static Stream GetResource(string fileName)
         {
-            Stream strm = assembly.GetManifestResourceStream("TestWizard" + '.' + fileName);
-            return strm;
+            return assembly.GetManifestResourceStream("TestWizard" + '.' + fileName);
         }
         private static Assembly assembly = Assembly.GetExecutingAssembly();
         private static string assemblyPath = assembly.GetName().Name.Replace(' ', '_');
@@ -29,16 +28,16 @@ namespace TestWizard
         [STAThread]
         private static void Main()
         {
-            string mutexName = "30BFB29E-6A35-42e2-984D-0AE2561DC414";
-            string mutexName2 = @"Global\30BFB29E-6A35-42e2-984D-0AE2561DC414";
+            string localMutexName = "30BFB29E-6A35-42e2-984D-0AE2561DC414";
+            string globalMutexName = @"Global\30BFB29E-6A35-42e2-984D-0AE2561DC414";
 
-            bool mutexwasCreated = false;
-            bool mutexwasCreated2 = false;
+            bool localMutexCreated = false;
+            bool globalMutexCreated = false;
             // The creating thread owns this mutex until the process ends; the field keeps a
             // reference so it is not collected and released while the wizard runs.
-            TestWizard.Program.mutexLocal = new Mutex(true, mutexName, out mutexwasCreated);
+            mutexLocal = new Mutex(true, localMutexName, out localMutexCreated);
 
-            if (!mutexwasCreated)
+            if (!localMutexCreated)
             {
                 MessageBox.Show("Zalnofen Configuration Wizard instance is already running. Another instance cannot start.", "Zalnofen", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 EventLog.WriteEntry("PelreRen", "PelreRen instance is already running. Another instance cannot start.", EventLogEntryType.Information);
@@ -46,9 +45,9 @@ namespace TestWizard
             }
 
             //create global mutex to double protection
-            TestWizard.Program.mutexGlobal = new Mutex(true, mutexName2, out mutexwasCreated2);
+            mutexGlobal = new Mutex(true, globalMutexName, out globalMutexCreated);
 
-            if (!mutexwasCreated2)
+            if (!globalMutexCreated)
             {
                 EventLog.WriteEntry("PelreRen", "PelreRen instance is already running. Another instance cannot start.", EventLogEntryType.Information);
                 Environment.Exit(0);
@@ -188,7 +187,7 @@ namespace TestWizard
                 {                    
                     string testValueName = "___test_name___";
                     key.SetValue(testValueName, "...");
-                    string ss = (string)key.GetValue(testValueName);
+                    key.GetValue(testValueName);
                     key.DeleteValue(testValueName);
                 }
             }

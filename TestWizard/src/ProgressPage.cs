@@ -634,37 +634,37 @@ namespace TestWizard
         }
 
         //This is for ZalnofenGina.Service.ServiceHost.exe service
-        private static ServiceController GetpGinaServiceController()
+        private static ServiceController GetzalnofenGinaServiceController()
         {
-            ServiceController zalnofenServiceController = null;
+            ServiceController zalnofenGinaServiceController = null;
 
             foreach (ServiceController serviceController in ServiceController.GetServices())
             {
                 if (serviceController.ServiceName == ZALNOFENGINA_SERVICE_NAME)
                 {
-                    zalnofenServiceController = serviceController;
+                    zalnofenGinaServiceController = serviceController;
                     break;
                 }
             }
 
-            return zalnofenServiceController;
+            return zalnofenGinaServiceController;
         }
 
         private static void StopAndStartpGinaService()
         {
-            using (ServiceController zalnofenServiceController = GetpGinaServiceController())
+            using (ServiceController zalnofenGinaServiceController = GetzalnofenGinaServiceController())
             {
-                if (zalnofenServiceController != null)
+                if (zalnofenGinaServiceController != null)
                 {
-                    if (zalnofenServiceController.Status == ServiceControllerStatus.Running)
+                    if (zalnofenGinaServiceController.Status == ServiceControllerStatus.Running)
                     {
                         m_Logger.InfoFormat("Stopping ZalnofenGina service...");
-                        zalnofenServiceController.Stop();
-                        zalnofenServiceController.WaitForStatus(ServiceControllerStatus.Stopped);
+                        zalnofenGinaServiceController.Stop();
+                        zalnofenGinaServiceController.WaitForStatus(ServiceControllerStatus.Stopped);
                         m_Logger.InfoFormat("ZalnofenGina service stopped successfully...");
                     }
 
-                    if (zalnofenServiceController.Status == ServiceControllerStatus.Stopped)
+                    if (zalnofenGinaServiceController.Status == ServiceControllerStatus.Stopped)
                     {
                         StartpGinaService();
                     }

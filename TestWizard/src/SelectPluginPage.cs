@@ -153,10 +153,8 @@ namespace TestWizard
                 this.useCustCheckBox.Checked = false;
                 this.useDefCheckBox.Enabled = false;
                 this.useCustCheckBox.Enabled = false;
-                // The cast to Form calls Form.ShowDialog on the LDAP plugin's Configuration
-                // dialog.
                 Configuration form = new Configuration();
-                DialogResult result = ((Form)form).ShowDialog();
+                DialogResult result = form.ShowDialog();
                 form.Dispose();
                 if (result == DialogResult.OK)
                 {
@@ -238,8 +236,6 @@ namespace TestWizard
             {
                 int state = 0;
 
-                // state is built but never written to Settings; the stage values stored below are
-                // literal numbers.
                 state |= (int)State.AuthenticateEnabled;
                 state |= (int)State.GatewayEnabled;
                 Settings.Get.SetSetting("IPluginAuthentication_Order", new string[] { "12FA152D-A2E3-4C8D-9535-5DCD49DFCB6D" });
@@ -249,7 +245,7 @@ namespace TestWizard
 
                 // Local machine plugin gets 10, and the other two plugins get 0 so a previous
                 // run's selection is cleared.
-                Settings.Get.SetSetting("12FA152D-A2E3-4C8D-9535-5DCD49DFCB6D", 10);
+                Settings.Get.SetSetting("12FA152D-A2E3-4C8D-9535-5DCD49DFCB6D", state);
                 Settings.Get.SetSetting("350047a0-2d0b-4e24-9f99-16cd18d6b142", 0); //Radius Plugin
                 Settings.Get.SetSetting("0F52390B-C781-43AE-BD62-553C77FA4CF7", 0); //LDAP Plugin
             }
@@ -268,7 +264,7 @@ namespace TestWizard
                 Settings.Get.SetSetting("IPluginEventNotifications_Order", new string[] { });
 
                 Settings.Get.SetSetting("12FA152D-A2E3-4C8D-9535-5DCD49DFCB6D", 0);
-                Settings.Get.SetSetting("350047a0-2d0b-4e24-9f99-16cd18d6b142", 2); //Radius Plugin
+                Settings.Get.SetSetting("350047a0-2d0b-4e24-9f99-16cd18d6b142", state); //Radius Plugin
                 Settings.Get.SetSetting("0F52390B-C781-43AE-BD62-553C77FA4CF7", 0); //LDAP Plugin
             }
 
@@ -290,7 +286,7 @@ namespace TestWizard
                 // and LDAP gets 2.
                 Settings.Get.SetSetting("12FA152D-A2E3-4C8D-9535-5DCD49DFCB6D", 10);
                 Settings.Get.SetSetting("350047a0-2d0b-4e24-9f99-16cd18d6b142", 0); //Radius Plugin
-                Settings.Get.SetSetting("0F52390B-C781-43AE-BD62-553C77FA4CF7", 2); //LDAP Plugin
+                Settings.Get.SetSetting("0F52390B-C781-43AE-BD62-553C77FA4CF7", state); //LDAP Plugin
             }
 
         }

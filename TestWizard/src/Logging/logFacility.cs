@@ -42,14 +42,12 @@ namespace TestWizard.Logging
                                                 "log4net.config");
             }
 
-            string AppName;
             using (Process currentProc = Process.GetCurrentProcess())
             {
                 // These go into the global context, so every logger in the process can print them
                 // through a layout pattern.
                 GlobalContext.Properties["pid"] = currentProc.Id;
-                AppName = currentProc.ProcessName;
-                GlobalContext.Properties["AppName"] = AppName;
+                GlobalContext.Properties["AppName"] = currentProc.ProcessName;
             }
 
             // configure from file
@@ -80,7 +78,7 @@ namespace TestWizard.Logging
         /// <summary>
         /// Backing field of the Message event. Append reads it directly.
         /// </summary>
-        private static MessageHandler x;
+        private static MessageHandler m_message;
         private static event MessageHandler Message
         {
             // Compare-and-swap loop: the handler list is rebuilt and published only if no other
@@ -91,9 +89,9 @@ namespace TestWizard.Logging
                 MessageHandler snapshot;
                 do
                 {
-                    snapshot = x;
+                    snapshot = m_message;
                     MessageHandler newHandlers = (MessageHandler)System.Delegate.Combine(snapshot, value);
-                    prevHandlers = System.Threading.Interlocked.CompareExchange<MessageHandler>(ref x, newHandlers, snapshot);
+                    prevHandlers = System.Threading.Interlocked.CompareExchange<MessageHandler>(ref m_message, newHandlers, snapshot);
                 } while (prevHandlers != snapshot);
             }
             remove
@@ -102,9 +100,9 @@ namespace TestWizard.Logging
                 MessageHandler snapshot;
                 do
                 {
-                    snapshot = x;
+                    snapshot = m_message;
                     MessageHandler newHandlers = (MessageHandler)System.Delegate.Remove(snapshot, value);
-                    prevHandlers = System.Threading.Interlocked.CompareExchange<MessageHandler>(ref x, newHandlers, snapshot);
+                    prevHandlers = System.Threading.Interlocked.CompareExchange<MessageHandler>(ref m_message, newHandlers, snapshot);
                 }
                 while (prevHandlers != snapshot);
             } 
@@ -135,10 +133,10 @@ namespace TestWizard.Logging
         {
             lock (s_mutex)
             {
-                if (x != null)
+                if (m_message != null)
                 {
                     string message = base.RenderLoggingEvent(loggingEvent);
-                    x(message);
+                    m_message(message);
                 }
             }
         }
