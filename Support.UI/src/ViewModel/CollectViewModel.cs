@@ -94,12 +94,12 @@ namespace Zalnofen.UI.ViewModel
             WebHelper.ShowHtml(FileSystem.Path.Combine(_suite.WorkingFolder, "index.html"));
         }
 
-        public void SendReport(string email, string type,string severity,string parent)
+        public void SendReport(string email, string type,string severity,string ticketId)
         {
             // Without a transport, sending does nothing. Use CanSendReport to enable the send
             // action.
             if (_suite.Transport != null)
-                _suite.Transport.Send(_suite, _suite.ZipFile, email, type, severity, parent);
+                _suite.Transport.Send(_suite, _suite.ZipFile, email, type, severity, ticketId);
         }
         public bool CanSendReport()
         {

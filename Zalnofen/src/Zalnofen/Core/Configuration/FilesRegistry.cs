@@ -25,8 +25,7 @@ namespace Zalnofen.Core.Configuration
         /// </summary>
         public int Register(string path, FileType fileType)
         {
-            var rfi = new RegisteredFileInfo(fileType, path);
-            _registeredFiles.Add(rfi);
+            _registeredFiles.Add(new RegisteredFileInfo(fileType, path));
             return _registeredFiles.Count - 1;
         }
 

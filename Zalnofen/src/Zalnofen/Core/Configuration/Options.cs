@@ -16,17 +16,17 @@ namespace Zalnofen.Core.Configuration {
         }
 
         /// <summary>
-        /// Looks up case1, then case2. Returns empty when neither key exists or there is no
+        /// Looks up name, then camelCaseName. Returns empty when neither key exists or there is no
         /// dictionary. Other spellings, such as "CAPTION", are not found.
         /// </summary>
-        public string GetGeneralOption(string case1, string case2) {
+        public string GetGeneralOption(string name, string camelCaseName) {
             if (_options == null) return string.Empty;
 
             string option = string.Empty;
-            if (_options.ContainsKey(case1)) {
-                option = _options[case1];
-            } else if (_options.ContainsKey(case2)) {
-                option = _options[case2];
+            if (_options.ContainsKey(name)) {
+                option = _options[name];
+            } else if (_options.ContainsKey(camelCaseName)) {
+                option = _options[camelCaseName];
             }
             return option;
         }

@@ -437,12 +437,12 @@ namespace Zalnofen.Core.Configuration
             {
                 if (stepNode.Attributes[NameAttr] != null)
                 {
-                    var steptName = stepNode.Attributes[NameAttr].Value;
-                    var steptAssembly = string.Empty;
+                    var stepName = stepNode.Attributes[NameAttr].Value;
+                    var stepAssembly = string.Empty;
                     if (stepNode.Attributes[AssemblyAttr] != null)
-                        steptAssembly = PropertyResolver.ResolveValue(suite, stepNode.Attributes[AssemblyAttr].Value);
-                    var steptOptions = GetOptionsForNode(suite, stepNode);
-                    suite.Steps.Add(new Step(steptName, steptAssembly, steptOptions));
+                        stepAssembly = PropertyResolver.ResolveValue(suite, stepNode.Attributes[AssemblyAttr].Value);
+                    var stepOptions = GetOptionsForNode(suite, stepNode);
+                    suite.Steps.Add(new Step(stepName, stepAssembly, stepOptions));
                 }
                 else
                 {

@@ -93,38 +93,37 @@ namespace Zalnofen.Core.Execution
             var rootFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             // Assembly names are resolved relative to the folder of this assembly, not the current
             // directory.
-            var fileName = rootFolder + "\\" + assemblyName;
-            return fileName;
+            return rootFolder + "\\" + assemblyName;
         }
 
         private static string GetReportFolder()
         {
             // Month and day are zero-padded, so the 5th of December gives "Report20241205".
             var reportFolder = string.Format("{0}\\Report{1}{2:D2}{3:D2}", Branding.AppName, DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
-            var cFolder = Services.FileSystem.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), reportFolder);
+            var baseFolder = Services.FileSystem.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), reportFolder);
             // Probing starts at _01; if it exists the loop retries _01 once more before moving to
             // _02, since i starts at 1.
-            var numbFolder = cFolder + "_01";
+            var numberedFolder = baseFolder + "_01";
             var i = 1;
-            while (Services.FileSystem.Directory.Exists(numbFolder))
+            while (Services.FileSystem.Directory.Exists(numberedFolder))
             {
-                numbFolder = string.Format("{0}_{1:D2}", cFolder, i);
+                numberedFolder = string.Format("{0}_{1:D2}", baseFolder, i);
                 i++;
             }
             // The folder is created under the user's Documents folder each run, so every run gets
             // a fresh numbered folder.
-            Services.FileSystem.Directory.CreateDirectory(numbFolder);
-            return numbFolder;
+            Services.FileSystem.Directory.CreateDirectory(numberedFolder);
+            return numberedFolder;
         }
 
         private static string GetSubFolder(string folder, string subfolder)
         {
-            var fSubFolder = Services.FileSystem.Path.Combine(folder, subfolder);
-            if (!Services.FileSystem.Directory.Exists(fSubFolder))
+            var subFolderPath = Services.FileSystem.Path.Combine(folder, subfolder);
+            if (!Services.FileSystem.Directory.Exists(subFolderPath))
             {
-                Services.FileSystem.Directory.CreateDirectory(fSubFolder);
+                Services.FileSystem.Directory.CreateDirectory(subFolderPath);
             }
-            return fSubFolder;
+            return subFolderPath;
         }
     }
 }

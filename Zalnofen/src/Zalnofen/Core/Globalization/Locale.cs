@@ -11,7 +11,7 @@ namespace Zalnofen.Core.Globalization
     public static class Locale
     {
         private const string BannerImage = "banner.png";
-        private static readonly object _mLockObject;
+        private static readonly object _lockObject;
         private static Translation _translation;
         private static TemplateTranslation _templateTranslation;
         private static readonly string _resourcesFolder;
@@ -29,7 +29,7 @@ namespace Zalnofen.Core.Globalization
         /// </summary>
         static Locale()
         {
-            _mLockObject = new object();
+            _lockObject = new object();
             _resourcesFolder = string.Empty;
             _resourcesFallbackFolder = string.Empty;
             _resourcesTemplateFolder = string.Empty;
@@ -94,7 +94,7 @@ namespace Zalnofen.Core.Globalization
                 // load falls back to the built-in English defaults.
                 if (_translation == null) {
                     // ReSharper disable ConvertToLambdaExpression
-                    lock (_mLockObject)
+                    lock (_lockObject)
                     {
                         if (_translation == null)
                         {
@@ -114,7 +114,7 @@ namespace Zalnofen.Core.Globalization
                 if (_templateTranslation == null)
                 {
                     // ReSharper disable ConvertToLambdaExpression
-                    lock (_mLockObject)
+                    lock (_lockObject)
                     {
                         if (_templateTranslation == null)
                         {

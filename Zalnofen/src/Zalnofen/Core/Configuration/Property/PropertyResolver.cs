@@ -24,8 +24,7 @@ namespace Zalnofen.Core.Configuration.Property
             }
 
             // Fast path: text without "${" needs no scan.
-            var index = value.IndexOf("${");
-            if (index < 0)
+            if (value.IndexOf("${") < 0)
             {
                 return value;
             }

@@ -9,12 +9,12 @@ namespace Zalnofen.Core.Configuration.Property
     public class RegPropertyHandler : IPropertyHandler
     {
         private readonly string _key;
-        private readonly string _value;
+        private readonly string _valueName;
 
-        public RegPropertyHandler(ReportableObject owner, string key, string value)
+        public RegPropertyHandler(ReportableObject owner, string key, string valueName)
         {
             _key = PropertyResolver.ResolveValue(owner, key);
-            _value = PropertyResolver.ResolveValue(owner, value);
+            _valueName = PropertyResolver.ResolveValue(owner, valueName);
         }
 
         public string GetValue()
@@ -24,7 +24,7 @@ namespace Zalnofen.Core.Configuration.Property
             {
                 // A missing value or key yields the empty default; a non-string value makes the
                 // cast throw, which is reported as a warning.
-                value = (string)Registry.GetValue(_key, _value, string.Empty) ?? string.Empty;
+                value = (string)Registry.GetValue(_key, _valueName, string.Empty) ?? string.Empty;
             }
             catch (System.Exception e)
             {

@@ -29,8 +29,7 @@ namespace Zalnofen.Core.Configuration.Report {
                 if (directory == string.Empty) directory = ".";
                 string pattern = Services.FileSystem.Path.GetFileName(_path);
                 try {
-                    string[] pathFiles = Services.FileSystem.Directory.GetFiles(directory, pattern);
-                    files.AddRange(pathFiles);
+                    files.AddRange(Services.FileSystem.Directory.GetFiles(directory, pattern));
                 }
                 catch {
                 }

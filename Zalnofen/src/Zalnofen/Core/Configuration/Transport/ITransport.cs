@@ -6,7 +6,7 @@ namespace Zalnofen.Core.Configuration.Transport
     public interface ITransport
     {
         Options Options { get; set; }
-        void Send(Suite suite, string zipFile, string email, string type, string severity, string parent);
+        void Send(Suite suite, string zipFile, string email, string type, string severity, string ticketId);
         bool CanSend(Suite suite);
     }
 }

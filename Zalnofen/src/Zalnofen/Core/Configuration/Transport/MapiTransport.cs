@@ -69,7 +69,7 @@ namespace Zalnofen.Core.Configuration.Transport
             return !string.IsNullOrEmpty(Recipient) && File.Exists(suite.ZipFile);
         }
 
-        public void Send(Suite suite, string zipFile, string email, string type, string severity, string parent)
+        public void Send(Suite suite, string zipFile, string email, string type, string severity, string ticketId)
         {
             IntPtr recipients = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(MapiRecipDesc)));
             IntPtr files = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(MapiFileDesc)));
@@ -77,8 +77,8 @@ namespace Zalnofen.Core.Configuration.Transport
             Marshal.StructureToPtr(new MapiFileDesc { nPosition = -1, lpszPathName = zipFile, lpszFileName = Path.GetFileName(zipFile) }, files, false);
             var message = new MapiMessage
             {
-                lpszSubject = string.Format("{0}: {1}, {2} {3}", Options.GetGeneralOption("Subject", "subject"), type, severity, parent).TrimEnd(),
-                lpszNoteText = string.Format("E-mail: {0}\r\nReport type: {1}\r\nSeverity: {2}\r\nTicket number: {3}", email, type, severity, parent),
+                lpszSubject = string.Format("{0}: {1}, {2} {3}", Options.GetGeneralOption("Subject", "subject"), type, severity, ticketId).TrimEnd(),
+                lpszNoteText = string.Format("E-mail: {0}\r\nReport type: {1}\r\nSeverity: {2}\r\nTicket number: {3}", email, type, severity, ticketId),
                 nRecipCount = 1,
                 lpRecips = recipients,
                 nFileCount = 1,
