@@ -68,10 +68,7 @@ namespace Zalnofen.UI.Controller
         /// </summary>
         public string GetEmailAddress()
         {
-            string emailAddress = "";
-
-            emailAddress = _contactsView.GetEmailAddress();
-            return emailAddress;
+            return _contactsView.GetEmailAddress();
         }
 
         public string GetTicketID()

@@ -43,7 +43,7 @@ namespace Zalnofen.UI.View
             _appComboBox.SelectedItem = application;
             _severityComboBox.Items.AddRange(_viewModel.GetSeverityLevels());
             _typeComboBox.Items.AddRange(_viewModel.GetReportTypes());
-            _exampleLinkLabel.Visible = _viewModel.CanShowExaple();
+            _exampleLinkLabel.Visible = _viewModel.CanShowExample();
         }
 
         public void TransferData()

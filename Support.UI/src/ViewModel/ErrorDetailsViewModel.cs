@@ -42,7 +42,7 @@ namespace Zalnofen.UI.ViewModel
             return list;
         }
 
-        public bool CanShowExaple()
+        public bool CanShowExample()
         {
             return !string.IsNullOrEmpty(_options.Example());
         }

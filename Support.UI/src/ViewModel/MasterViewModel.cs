@@ -44,8 +44,8 @@ namespace Zalnofen.UI.ViewModel
 
         public string GetCaption()
         {
-            if (!string.IsNullOrEmpty(((ReportableObject)_suite).Caption))
-                return ((ReportableObject)_suite).Caption;
+            if (!string.IsNullOrEmpty(_suite.Caption))
+                return _suite.Caption;
             else
                 return Strings.MFormCaption;
         }
@@ -70,18 +70,15 @@ namespace Zalnofen.UI.ViewModel
         public Control GetNextView()
         {
             bool errorOccurred;
-            string newtickedid;
             //Blocks wizard movement to next page if invalid ticket Id is given when user unchecks the New option
             if (_currentView == 2)
             {
                 errorOccurred=false;
-              bool chkStatus = _stepControllers[_currentView].GetNewCheckBoxStatus();
-
-              if (chkStatus == false)
+              if (!_stepControllers[_currentView].GetNewCheckBoxStatus())
               {
-                  newtickedid = _stepControllers[_currentView].GetTicketID();
+                  string ticketId = _stepControllers[_currentView].GetTicketID();
 
-                  if (!hasTicketIDValidFormat(newtickedid))
+                  if (!HasTicketIDValidFormat(ticketId))
                   {
                       MessageBox.Show("Valid Ticket ID is required if you unchecked the new option.", "Zalnofen Support", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                       errorOccurred = true;
@@ -102,8 +99,7 @@ namespace Zalnofen.UI.ViewModel
             if (_currentView == 3)
             {
                 errorOccurred = false;
-                string emailAddress="";
-                emailAddress =_stepControllers[_currentView].GetEmailAddress();
+                string emailAddress = _stepControllers[_currentView].GetEmailAddress();
                 if (!IsValidEmailAddress(emailAddress))
                 {
                     MessageBox.Show("Valid Email address is required.", "Zalnofen Support", MessageBoxButtons.OK, MessageBoxIcon.Warning
@@ -190,7 +186,7 @@ namespace Zalnofen.UI.ViewModel
                 {
                     try
                     {
-                        var address = new System.Net.Mail.MailAddress(emailAddress);
+                        new System.Net.Mail.MailAddress(emailAddress);
                         valid = true;
                     }
                     catch (FormatException)
@@ -202,7 +198,7 @@ namespace Zalnofen.UI.ViewModel
             return valid;
         }
 
-        private bool hasTicketIDValidFormat(string ticketID)
+        private bool HasTicketIDValidFormat(string ticketID)
         {
             // Only positive integers without leading zeros pass. Example: "12" passes, "012" and
             // "0" fail.

@@ -31,8 +31,7 @@ namespace Zalnofen.UI.ViewModel
             var imgPath = string.Empty;
             try
             {
-                var rect = screen.Bounds;
-                bitmap = new Bitmap(rect.Width, screen.Bounds.Height, PixelFormat.Format32bppArgb);
+                bitmap = new Bitmap(screen.Bounds.Width, screen.Bounds.Height, PixelFormat.Format32bppArgb);
                 using (var graphics = Graphics.FromImage(bitmap))
                     graphics.CopyFromScreen(screen.Bounds.X, screen.Bounds.Y, 0, 0, screen.Bounds.Size, CopyPixelOperation.SourceCopy);
                 imgPath = Core.Services.FileSystem.Path.Combine(_suite.ImagesFolder, "Screenshot.png");
