@@ -634,7 +634,7 @@ namespace TestWizard
         }
 
         //This is for ZalnofenGina.Service.ServiceHost.exe service
-        private static ServiceController GetzalnofenGinaServiceController()
+        private static ServiceController GetpGinaServiceController()
         {
             ServiceController zalnofenGinaServiceController = null;
 
@@ -652,7 +652,7 @@ namespace TestWizard
 
         private static void StopAndStartpGinaService()
         {
-            using (ServiceController zalnofenGinaServiceController = GetzalnofenGinaServiceController())
+            using (ServiceController zalnofenGinaServiceController = GetpGinaServiceController())
             {
                 if (zalnofenGinaServiceController != null)
                 {
